@@ -1,0 +1,21 @@
+using System;
+using Selbera.Comm.Devices.DPC2;
+using Selbera.Comm.Data.Common;
+using Selbera.Domain;
+using DataConversionBridge.FCINTF.DataStructure;
+using DataConversionBridge.DataTypeMap;
+
+namespace DataConversionBridge
+{
+    public partial class ConvertDPC2Device
+    {
+        // Unit
+        public static bool GetDIUnit(out DIUnit diUnit,UnitCodes unitCodes)
+        {
+            diUnit = new DIUnit();
+            diUnit.Id = (int)Entity.UnitsMapping((UInt16)unitCodes, DataSource.AMS);
+
+            return true;
+        }
+    }
+}

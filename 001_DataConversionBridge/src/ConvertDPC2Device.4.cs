@@ -1,0 +1,18 @@
+using Selbera.Comm.Devices.DPC2;
+using Selbera.Comm.Data.Common;
+using Selbera.Domain;
+
+namespace DataConversionBridge
+{
+    public partial class ConvertDPC2Device
+    {
+        // XferFunction
+        private static DIXferFunction GetDIXferFunction(XferFunType xferFunType)
+        {
+            var xfer = new DIStandardXferFunction();
+            xfer.FunType = xferFunType;
+
+            return xfer;
+        }
+    }
+}

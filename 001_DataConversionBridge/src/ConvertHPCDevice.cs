@@ -1,0 +1,486 @@
+using System;
+using System.Collections.Generic;
+
+using Selbera.Comm.Devices.HPC;
+using Entity = HPCDevice.Entity;
+
+using Selbera.Comm.Common;
+using Selbera.Comm.Devices.HPCTask;
+using Selbera.Comm.Data.Common;
+
+namespace DataConversionBridge
+{
+    class ConvertHPCDevice
+    {
+        public static bool Get810Instrumnet(FCINTF.DataStructure.DownloadTag amsDevice, out DIInstrument instrument)
+        {
+            instrument = null;
+            try
+            {
+                return ConvertToDIInstrument(amsDevice, out instrument, GetDeviceType(amsDevice));
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        private static bool ConvertToDIInstrument(FCINTF.DataStructure.DownloadTag amsDevice, out DIInstrument instrument, DeviceType deviceType)
+        {
+            Entity.Log.Info(string.Format("start ConvertToDIInstrument, deviceType: {0}", deviceType));
+            instrument = null;
+            if (deviceType == DeviceType.None)
+            {
+                Entity.Log.Error(string.Format("Unsupported deviceType: {0}", deviceType));
+                return false;
+            }
+            try
+            {
+                #region general instrument parameters
+
+                Guid id = System.Guid.NewGuid();
+                TaskCreationFlags flags = (TaskCreationFlags)0x02;
+                string name = amsDevice.DeviceTag;
+                Entity.Log.Info(string.Format("deviceName: {0}", name));
+                string serialNo = amsDevice.DeviceSerialNum;
+                string deviceLocalCalibrator = amsDevice.LocationInCalibrator;
+                string description = "";
+                float tolerance = amsDevice.TestDef.Test.MaxErrorLimit;
+                DIDeviceIO inputInfo;
+                DIDeviceIO outputInfo;
+                DateTime createTime;
+                DateTime updateTime = createTime = DateTime.Now;
+                XferFunTypes xferFun = (XferFunTypes)DataTypeMap.Entity.XferFunctionMapping((ushort)amsDevice.RelationDef.RelType, DataSource.AMS);
+                int statisCounter = 1;
+                ProcessMode processMode = ProcessMode.WET;
+                List<float> calPointsList = new List<float>();
+                for (int i = 0; i < amsDevice.TestDef.Test.NumTestPoints; i++)
+                {
+                    if (amsDevice.TestDef.Test.TestPoint[i] != null)
+                    {
+                        calPointsList.Add((float)(amsDevice.TestDef.Test.TestPoint[i]));
+                    }
+                }
+                float[] calPoints = calPointsList.ToArray();
+                Entity.Log.Info(string.Format("calPoints count: {0}", calPoints.Length));
+                DIPressureType transmitterType = (DIPressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS);
+                int decimalDigits = GetDecimal();
+                switch (deviceType)
+                {
+                    case DeviceType.PressureDigitalGauge:
+                        inputInfo = new DIDeviceIO(
+                            IOType.PRESSURE,
+                            amsDevice.InputDef.PressureData.LRV,
+                            amsDevice.InputDef.PressureData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+                                Name = "",
+                                UnitType = DIUnitType.INPUT_PRESSURE
+                            },
+                            (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
+                        outputInfo = inputInfo;
+                        ushort repeatNumber = 100;
+                        tolerance = amsDevice.TestDef.Test.MaxErrorLimit;
+                        float range = inputInfo.URV - inputInfo.LRV;
+                        for (int i = 0; i < calPoints.Length; i++)
+                        {
+                            calPoints[i] = inputInfo.LRV + calPoints[i] * 0.01f * range;
+                        }
+                        instrument = new DIInstrumentPressureDigitialGauge(
+                            id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
+                            inputInfo, outputInfo,
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, repeatNumber, tolerance);
+                        break;
+                    case DeviceType.PressureTransmitter:
+                        float inputLRV = (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE ? amsDevice.InputDef.PressureData.LRV : amsDevice.InputDef.GenericData.LRV);
+                        float inputURV = (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE ? amsDevice.InputDef.PressureData.URV : amsDevice.InputDef.GenericData.URV);
+                        FCINTF.DataStructure.UnitCodes unitCodes = (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE ? amsDevice.InputDef.PressureData.Units : amsDevice.InputDef.GenericData.Units);
+                        ushort inputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)unitCodes, DataSource.AMS);
+                        inputInfo = new DIDeviceIO(
+                            IOType.PRESSURE,
+                            inputLRV,
+                            inputURV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = inputUnitID,
+                                Name = "",
+                                UnitType = DIUnitType.INPUT_PRESSURE
+                            },
+                            (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
+                        ushort outputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS);
+                        outputInfo = new DIDeviceIO(
+                            IOType.ELECTRICAL_CURRENT,
+                            amsDevice.OutputDef.GenericData.LRV,
+                            amsDevice.OutputDef.GenericData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = outputUnitID,
+                                Name = "",
+                                UnitType = GetUnitType(outputUnitID),
+                            },
+                            PressureType.None);
+                        TransmitterTypes outputType = TransmitterTypes.ELECTRICAL_CURRENT_4_20mA;
+                        TransmitterProcessTypes processType = TransmitterProcessTypes.ASCENDING;
+                        if (amsDevice.CommDef.CommType == FCINTF.DataStructure.CommType.HART)
+                        {
+                            outputType = TransmitterTypes.HART_COMM;
+                            if (amsDevice.CommDef.HartData.BlockId == 80 && GetUnitType(outputUnitID) == DIUnitType.INPUT_CURRENT)
+                            {
+                                processType = TransmitterProcessTypes.ASCENDING_DIRECT;
+                            }
+                            else if (amsDevice.CommDef.HartData.BlockId == 80 && GetUnitType(outputUnitID) == GetUnitType(inputUnitID))
+                            {
+                                processType = TransmitterProcessTypes.PV_LOOP;
+                            }
+                        }
+                        range = inputInfo.URV - inputInfo.LRV;
+                        for (int i = 0; i < calPoints.Length; i++)
+                        {
+                            calPoints[i] = inputInfo.LRV + calPoints[i] * 0.01f * range;
+                        }
+                        instrument = new DIInstrumentPressureTransmitter(
+                            id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
+                            inputInfo, outputInfo,
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, outputType, processType);
+                        break;
+                    case DeviceType.PressureSwitch:
+                        inputInfo = new DIDeviceIO(
+                            IOType.PRESSURE,
+                            amsDevice.InputDef.PressureData.LRV,
+                            amsDevice.InputDef.PressureData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+                                Name = "",
+                                UnitType = DIUnitType.INPUT_PRESSURE
+                            },
+                            (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
+                        outputInfo = inputInfo;
+                        float tripSetPoint = amsDevice.TestDef.SwitchTest.TripSetPoint;
+                        tolerance = amsDevice.TestDef.SwitchTest.TripTolerance;
+                        calPoints = new float[4];
+                        SwitchType switchType = (amsDevice.OutputDef.Switch.Form == 0 ? SwitchType.NORMAL_OPEN : SwitchType.NORMAL_CLOSE);
+                        instrument = new DIInstrumentPressureSwitch(
+                            id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
+                            inputInfo, outputInfo,
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, tripSetPoint, switchType);
+                        break;
+                    case DeviceType.IPConverter:
+                        inputInfo = new DIDeviceIO(
+                            IOType.ELECTRICAL_CURRENT,
+                            amsDevice.InputDef.GenericData.LRV,
+                            amsDevice.InputDef.GenericData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.GenericData.Units, DataSource.AMS),
+                                Name = "",
+                                UnitType = DIUnitType.INPUT_CURRENT
+                            },
+                            PressureType.None);
+                        outputInfo = new DIDeviceIO(
+                            IOType.PRESSURE,
+                            amsDevice.OutputDef.PressureData.LRV,
+                            amsDevice.OutputDef.PressureData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.PressureData.Units, DataSource.AMS),
+                                Name = "",
+                                UnitType = DIUnitType.INPUT_PRESSURE
+                            },
+                            (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.OutputDef.PressureData.PressureType, DataSource.AMS));
+                        range = inputInfo.URV - inputInfo.LRV;
+                        for (int i = 0; i < calPoints.Length; i++)
+                        {
+                            calPoints[i] = inputInfo.LRV + calPoints[i] * 0.01f * range;
+                        }
+                        instrument = new DIInstrumentIPConverter(
+                            id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
+                            inputInfo, outputInfo,
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType);
+                        break;
+                    case DeviceType.ValveOpeningMeter:
+                        float inputLRV1, inputURV1;
+                        ushort inputUnitID1;
+                        DIUnitType inputUnitType;
+                        if (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_GENERIC)
+                        {
+                            inputLRV1 = amsDevice.InputDef.GenericData.LRV;
+                            inputURV1 = amsDevice.InputDef.GenericData.URV;
+                            inputUnitID1 = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.GenericData.Units, DataSource.AMS);
+                            inputUnitType = GetUnitType(inputUnitID1);
+                            if (inputUnitType != DIUnitType.INPUT_CURRENT)
+                            {
+                                Entity.Log.Error(string.Format("Unsupported deviceType: {0},input unit type: {1}", deviceType, inputUnitType));
+                                return false;
+                            }
+                            inputInfo = new DIDeviceIO(
+                                IOType.ELECTRICAL_CURRENT,
+                                inputLRV1,
+                                inputURV1,
+                                decimalDigits,
+                                new DIUnit()
+                                {
+                                    Id = inputUnitID1,
+                                    Name = "",
+                                    UnitType = DIUnitType.INPUT_CURRENT
+                                },
+                                PressureType.None);
+
+                        }
+                        else if (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE)
+                        {
+                            inputInfo = new DIDeviceIO(
+                                IOType.PRESSURE,
+                                amsDevice.InputDef.PressureData.LRV,
+                                amsDevice.InputDef.PressureData.URV,
+                                decimalDigits,
+                                new DIUnit()
+                                {
+                                    Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+                                    Name = "",
+                                    UnitType = DIUnitType.INPUT_PRESSURE
+                                },
+                                (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
+                        }
+                        else
+                        {
+                            Entity.Log.Error(string.Format("Unsupported deviceType: {0},InputDef DevType: {1}", deviceType, amsDevice.InputDef.DevType));
+                            return false;
+                        }
+
+                        outputInfo = new DIDeviceIO(
+                            IOType.PUISSAUX_ROTARY,
+                            amsDevice.OutputDef.GenericData.LRV,
+                            amsDevice.OutputDef.GenericData.URV,
+                            decimalDigits,
+                            new DIUnit()
+                            {
+                                Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
+                                Name = "",
+                                UnitType = DIUnitType.OUTPUT_POSITION
+                            },
+                            PressureType.None);
+
+                        range = inputInfo.URV - inputInfo.LRV;
+                        for (int i = 0; i < calPoints.Length; i++)
+                        {
+                            calPoints[i] = inputInfo.LRV + calPoints[i] * 0.01f * range;
+                        }
+                        instrument = new DIInstrumentValveOpening(
+                            id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
+                            inputInfo, outputInfo,
+                            createTime, updateTime, xferFun, calPoints, transmitterType);
+                        break;
+                    default:
+                        Entity.Log.Error(string.Format("Unsupported deviceType: {0}", deviceType));
+                        return false;
+                }
+                #endregion
+            }
+            catch (Exception ex)
+            {
+                Entity.Log.Error(string.Format("ConvertToDIInstrument failed, error message: {0}", ex.Message));
+                Entity.Log.Error(string.Format("ConvertToDIInstrument failed, error stacktrace: {0}", ex.StackTrace));
+                return false;
+            }
+            return IsDataComplete(instrument);
+        }
+
+        public static bool GetDIUnit(out DIUnit diUnit, FCINTF.DataStructure.UnitCodes unitCodes)
+        {
+            diUnit = new DIUnit();
+            diUnit.Id = DataTypeMap.Entity.UnitsMapping((ushort)unitCodes, DataSource.AMS);
+            return true;
+        }
+
+        private static int GetDecimal()
+        {
+            return 3;
+        }
+
+        static DeviceType GetDeviceType(FCINTF.DataStructure.DownloadTag amsDevice)
+        {
+            DIUnitType inputDevType = DIUnitType.NONE;
+            DIUnitType outputDevType = DIUnitType.NONE;
+
+            Entity.Log.Info(string.Format("Device Tag: {0}", amsDevice.DeviceTag));
+            Entity.Log.Info(string.Format("Input device type: {0}", amsDevice.InputDef.DevType));
+            Entity.Log.Info(string.Format("Output device type: {0}", amsDevice.OutputDef.DevType));
+            switch (amsDevice.InputDef.DevType)
+            {
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE:
+                    inputDevType = DIUnitType.INPUT_PRESSURE;
+                    break;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_RTD:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_TC:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_FREQUENCY:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_MEASRTD:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_MEASTC:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_HART:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_DIFFTEMP:
+                    return DeviceType.None;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_GENERIC:
+                default:
+                    Entity.Log.Info(string.Format("Input AMS units: {0}", amsDevice.InputDef.GenericData.Units));
+                    inputDevType = GetUnitType(DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.GenericData.Units, DataSource.AMS));
+                    break;
+            }
+
+            switch (amsDevice.OutputDef.DevType)
+            {
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE:
+                    outputDevType = DIUnitType.INPUT_PRESSURE;
+                    if (inputDevType == DIUnitType.INPUT_CURRENT)
+                    {
+                        return DeviceType.IPConverter;
+                    }
+                    break;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_HART:
+                    Entity.Log.Info(string.Format("Output AMS units: {0}", amsDevice.OutputDef.HartData.Units));
+                    outputDevType = GetUnitType(DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.HartData.Units, DataSource.AMS));
+                    if (outputDevType == DIUnitType.NONE)
+                    {
+                        outputDevType = DIUnitType.OUTPUT_POSITION;
+                    }
+                    break;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_FREQUENCY:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_MEASRTD:
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_MEASTC:
+                    return DeviceType.None;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_SWITCH:
+                    return DeviceType.PressureSwitch;
+                case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_GENERIC:
+                default:
+                    Entity.Log.Info(string.Format("Output AMS units: {0}", amsDevice.OutputDef.GenericData.Units));
+                    outputDevType = GetUnitType(DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS));
+                    break;
+            }
+            if (amsDevice.OutputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_SWITCH)
+            {
+                return DeviceType.PressureSwitch;
+            }
+            if (inputDevType == DIUnitType.INPUT_CURRENT && outputDevType == DIUnitType.INPUT_PRESSURE)
+            {
+                return DeviceType.IPConverter;
+            }
+            else if (inputDevType == DIUnitType.INPUT_PRESSURE && (outputDevType == DIUnitType.NONE || outputDevType == DIUnitType.INPUT_PRESSURE))
+            {
+                return DeviceType.PressureDigitalGauge;
+            }
+            else if ((inputDevType == DIUnitType.INPUT_PRESSURE && (outputDevType == DIUnitType.INPUT_CURRENT || outputDevType == DIUnitType.INPUT_POWER ||
+                (amsDevice.CommDef.CommType == FCINTF.DataStructure.CommType.HART &&
+                    (outputDevType == DIUnitType.OUTPUT_POSITION ||
+                     outputDevType == DIUnitType.INPUT_CURRENT)))))
+            {
+                return DeviceType.PressureTransmitter;
+            }
+            else if ((inputDevType == DIUnitType.INPUT_CURRENT || inputDevType == DIUnitType.INPUT_POWER) &&
+                (outputDevType == DIUnitType.INPUT_CURRENT || outputDevType == DIUnitType.INPUT_POWER))
+            {
+                return DeviceType.IIConverter;
+            }
+            else if ((inputDevType == DIUnitType.INPUT_PRESSURE || inputDevType == DIUnitType.INPUT_CURRENT || inputDevType == DIUnitType.INPUT_POWER) &&
+                outputDevType == DIUnitType.OUTPUT_POSITION)
+            {
+                return DeviceType.ValveOpeningMeter;
+            }
+            return DeviceType.None;
+        }
+
+        private static DIUnitType GetUnitType(ushort unitID)
+        {
+            if (unitID >= 1000 && unitID <= 1003)
+            {
+                return DIUnitType.INPUT_PERCENT;
+            }
+            else if (unitID >= 1130 && unitID <= 1158)
+            {
+                return DIUnitType.INPUT_PRESSURE;
+            }
+            else if (unitID >= 33024 && unitID <= 33279)
+            {
+                return DIUnitType.INPUT_PRESSURE;
+            }
+            else if (unitID >= 1209 && unitID <= 1214)
+            {
+                return DIUnitType.INPUT_CURRENT;
+            }
+            else if (unitID >= 1240 && unitID <= 1244)
+            {
+                return DIUnitType.INPUT_POWER;
+            }
+            else if (unitID >= 1281 && unitID <= 1286)
+            {
+                return DIUnitType.INPUT_FREQUENCY;
+            }
+            else if (unitID >= 1342 && unitID <= 1346)
+            {
+                return DIUnitType.OUTPUT_POSITION;
+            }
+            else if (unitID == 1588)
+            {
+                return DIUnitType.NONE;
+            }
+            else if (unitID == 2000)
+            {
+                return DIUnitType.OUTPUT_POSITION;
+            }
+            else if (unitID == 1005)
+            {
+                return DIUnitType.OUTPUT_POSITION;
+            }
+            else
+            {
+                return DIUnitType.NONE;
+            }
+        }
+
+        static bool IsDataComplete(DIInstrument instrument)
+        {
+            bool retVal = true;
+            Entity.Log.Info("Start to check whether the data structure is complete");
+            if (instrument == null)
+            {
+                Entity.Log.Error("instrument is null");
+                return false;
+            }
+            DateTime updateTime = instrument.UpdateTime;
+            DateTime createTime = instrument.CreateTime;
+            if (instrument.OutputInfo != null)
+            {
+                if (instrument.OutputInfo.Unit == null)
+                {
+                    Entity.Log.Error("OutputInfo.Unit is null");
+                    retVal = false;
+                }
+            }
+            else
+            {
+                Entity.Log.Error("OutputInfo is null");
+                retVal = false;
+            }
+            if (instrument.InputInfo != null)
+            {
+                if (instrument.InputInfo.Unit == null)
+                {
+                    Entity.Log.Error("InputInfo.Unit is null");
+                    retVal = false;
+                }
+            }
+            else
+            {
+                Entity.Log.Error("InputInfo is null");
+                retVal = false;
+            }
+            Guid id = instrument.Id;
+            return retVal;
+        }
+    }
+}

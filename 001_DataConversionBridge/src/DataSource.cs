@@ -1,0 +1,8 @@
+namespace DataConversionBridge
+{
+    public enum DataSource
+    {
+        AMS,
+        ConST
+    }
+}

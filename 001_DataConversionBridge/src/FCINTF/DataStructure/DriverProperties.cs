@@ -1,0 +1,9 @@
+namespace DataConversionBridge.FCINTF.DataStructure
+{
+    /// <summary>
+    /// 获取驱动属性
+    /// </summary>
+    internal class DriverProperties : AbsClsResult
+    {
+    }
+}

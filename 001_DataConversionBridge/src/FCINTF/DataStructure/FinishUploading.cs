@@ -1,0 +1,6 @@
+namespace DataConversionBridge.FCINTF.DataStructure
+{
+    internal class FinishUploading : AbsClsResult
+    {
+    }
+}

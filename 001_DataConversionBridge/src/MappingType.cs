@@ -1,0 +1,12 @@
+namespace DataConversionBridge
+{
+    public enum MappingType
+    { 
+        Units,
+        XferFunction,
+        PressureType,
+        SwitchSetActionType,
+        SwitchCategory,
+        SensorType
+    }
+}
