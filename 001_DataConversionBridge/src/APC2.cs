@@ -12,7 +12,6 @@ using Selbera.Comm.Devices.APC2.Task.Serialization.Base;
 using Selbera.Json;
 using System.Windows.Forms;
 using System.Net;
-using DataConversionBridge.FCINTF.DataStructure.Comm;
 using System.IO.Ports;
 
 namespace DataConversionBridge

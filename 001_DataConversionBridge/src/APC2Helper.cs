@@ -7,7 +7,7 @@ using Selbera.Json;
 
 namespace DataConversionBridge
 {
-    public class APC2Helper
+    public class APC2Helper : ISerialSettings
     {
         private static object syncObject = new object();
         private static volatile APC2Helper entity = null;

@@ -2,6 +2,16 @@ namespace DataConversionBridge.FCINTF.DataStructure
 {
     public class ResultSwitch
     {
+        private ushort wUnits;
+        private float rTripPoint;
+        private float rResetPoint;
+        private ushort bResetTested;
+
+        public ushort Units { get{return wUnits;} set{wUnits = value;}}
+        public float TripPoint { get{return rTripPoint;} set{rTripPoint = value;}}
+        public float ResetPoint { get{return rResetPoint;} set{rResetPoint = value;}}
+        public ushort ResetTested { get{return bResetTested;} set{bResetTested = value;}}
+
         /// <summary>
         /// 关联的值
         /// </summary>

@@ -1,0 +1,6 @@
+namespace DataConversionBridge.FCINTF.DataStructure
+{
+    internal class AbortUpload : AbsClsResult
+    {
+    }
+}
