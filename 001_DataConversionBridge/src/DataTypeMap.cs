@@ -38,6 +38,7 @@ namespace DataConversionBridge
 
         public DataTypeMap()
         {
+            InitMap("DataMap.xml");
         }
 
         public static DataTypeMap Entity
