@@ -1,0 +1,23 @@
+namespace Selbera.Comm.Devices.DPC2
+{
+    /// <summary>
+    /// 压力开关
+    /// </summary>
+    public class DIPressureSwitch : DIPressureInstrument
+    {
+        public SwitchSetActionType SetActionType { get; set; }
+
+        public SwitchCategory SwitchCategory { get; set; }
+
+        /// <summary>
+        /// 设定点
+        /// </summary>
+        public double SetPoint { get; set; }
+
+        public double DeadbandMax { get; set; }
+
+        public double DeadbandMin { get; set; }
+
+        public int SetpointDecimals { get; set; }
+    }
+}
