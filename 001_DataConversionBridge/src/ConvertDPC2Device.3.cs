@@ -1,9 +1,8 @@
 using System;
 using Selbera.Comm.Devices.DPC2;
 using Selbera.Comm.Data.Common;
-using Selbera.Domain;
 using DataConversionBridge.FCINTF.DataStructure;
-using DataConversionBridge.DataTypeMap;
+using static DataConversionBridge.DataTypeMap;
 
 namespace DataConversionBridge
 {

@@ -1,6 +1,5 @@
 using Selbera.Comm.Devices.DPC2;
 using Selbera.Comm.Data.Common;
-using Selbera.Domain;
 
 namespace DataConversionBridge
 {

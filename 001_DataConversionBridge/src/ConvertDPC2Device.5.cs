@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using Selbera.Comm.Devices.DPC2;
 using Selbera.Comm.Data.Common;
-using Selbera.Domain;
 using DataConversionBridge.FCINTF.DataStructure;
-using DataConversionBridge.DataTypeMap;
+using static DataConversionBridge.DataTypeMap;
 using Selbera.Json;
-using Selbera.Json.Advanced;
-using Selbera.Json.Convertor;
 
 
 namespace DataConversionBridge

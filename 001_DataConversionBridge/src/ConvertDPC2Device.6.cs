@@ -1,12 +1,9 @@
 using System;
 using Selbera.Comm.Devices.DPC2;
 using Selbera.Comm.Data.Common;
-using Selbera.Domain;
 using DataConversionBridge.FCINTF.DataStructure;
-using DataConversionBridge.DataTypeMap;
+using static DataConversionBridge.DataTypeMap;
 using Selbera.Json;
-using Selbera.Json.Advanced;
-using Selbera.Json.Convertor;
 using DataConversionBridge.FCINTF;
 
 namespace DataConversionBridge

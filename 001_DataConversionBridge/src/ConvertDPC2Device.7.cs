@@ -1,9 +1,8 @@
-using DataConversionBridge.DataTypeMap;
+using static DataConversionBridge.DataTypeMap;
 using DataConversionBridge.FCINTF.DataStructure;
 using System;
 using Selbera.Comm.Data.Common;
 using Selbera.Comm.Devices.DPC2;
-using Selbera.Domain;
 
 namespace DataConversionBridge
 {
@@ -120,7 +119,7 @@ namespace DataConversionBridge
         {
             DPC2.Entity.Log.Info("start CreatePressureSwitch");
             instrument = new DIPressureSwitch();
-            instrument.Category = InstrumentCategory.Switch;
+            instrument.Category = InstrumentCategory.PressureSwitch;
             try
             {
                 PressureType pType = PressureType.Type111;

@@ -1,9 +1,8 @@
-using DataConversionBridge.DataTypeMap;
+using static DataConversionBridge.DataTypeMap;
 using DataConversionBridge.FCINTF.DataStructure;
 using System;
 using Selbera.Comm.Data.Common;
 using Selbera.Comm.Devices.DPC2;
-using Selbera.Domain;
 
 namespace DataConversionBridge
 {

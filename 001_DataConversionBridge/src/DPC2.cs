@@ -5,7 +5,7 @@ using Selbera.Comm.Devices;
 using Selbera.Comm.Devices.DPC2;
 using Selbera.Comm.Data;
 using Selbera.Comm.Data.Common;
-using Selbera.Domain;
+using ResultType = Selbera.Comm.Devices.DPC2.ResultType;
 using DataConversionBridge.FCINTF;
 using DataConversionBridge.FCINTF.DataStructure;
 using Selbera.Json;
@@ -14,7 +14,7 @@ using System.Net;
 
 namespace DataConversionBridge
 {
-    class DPC2 : IFCINTF
+    public class DPC2 : IFCINTF
     {
         #region Field
         private static object syncObject = new object();

@@ -7,10 +7,8 @@ namespace DataConversionBridge
     using System.Collections.Generic;
     using Selbera.Comm.Devices.DPC2;
     using Selbera.Comm.Devices.APC2;
-    using Selbera.Domain;
-    using Selbera.Comm.Common;
     using DataConversionBridge.FCINTF.DataStructure;
-    internal class DPC2Helper
+    internal class DPC2Helper : ISerialSettings
     {
         //FIELD
         private int _numberOfRetries;
