@@ -13,6 +13,9 @@ namespace Selbera.Comm.Devices.HPCTask
         Current = 11,
         Voltage = 12,
         Resistance = 13,
+        Frequency = 14,
+        Percent = 15,
+        Position = 16,
 
 
         Textual = 100

@@ -20,6 +20,8 @@ namespace Selbera.Comm.Devices.HPCTask
         AO = 20,
         [EnumDescription("HPC_HART_Loop_Current")]
         CA = 30,
+        //非HART变送器, 读取模拟输出
+        ASCENDING = 40,
     }
 
     [ProtoContract]
@@ -35,5 +37,22 @@ namespace Selbera.Comm.Devices.HPCTask
         Pow5SquareRoot = 5,
         Switch = 16,
         Formula = 32,
+    }
+
+    /// <summary>
+    /// 任务的创建方式
+    /// </summary>
+    public enum TaskCreationFlags
+    {
+        //由AMS下载创建
+        AMS_Create = 0x02,
+    }
+
+    /// <summary>
+    /// 校验介质
+    /// </summary>
+    public enum ProcessMode
+    {
+        WET,
     }
 }
