@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 
-using Selbera.Comm.Devices.HPC;
-using Entity = HPCDevice.Entity;
+using static DataConversionBridge.HPCDevice;
 
-using Selbera.Comm.Common;
 using Selbera.Comm.Devices.HPCTask;
 using Selbera.Comm.Data.Common;
 
@@ -69,7 +67,7 @@ namespace DataConversionBridge
                 {
                     case DeviceType.PressureDigitalGauge:
                         inputInfo = new DIDeviceIO(
-                            IOType.PRESSURE,
+                            IOType.Pressure,
                             amsDevice.InputDef.PressureData.LRV,
                             amsDevice.InputDef.PressureData.URV,
                             decimalDigits,
@@ -77,7 +75,7 @@ namespace DataConversionBridge
                             {
                                 Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
                                 Name = "",
-                                UnitType = DIUnitType.INPUT_PRESSURE
+                                UnitType = DIUnitType.Pressure
                             },
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
                         outputInfo = inputInfo;
@@ -99,7 +97,7 @@ namespace DataConversionBridge
                         FCINTF.DataStructure.UnitCodes unitCodes = (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE ? amsDevice.InputDef.PressureData.Units : amsDevice.InputDef.GenericData.Units);
                         ushort inputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)unitCodes, DataSource.AMS);
                         inputInfo = new DIDeviceIO(
-                            IOType.PRESSURE,
+                            IOType.Pressure,
                             inputLRV,
                             inputURV,
                             decimalDigits,
@@ -107,12 +105,12 @@ namespace DataConversionBridge
                             {
                                 Id = inputUnitID,
                                 Name = "",
-                                UnitType = DIUnitType.INPUT_PRESSURE
+                                UnitType = DIUnitType.Pressure
                             },
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
                         ushort outputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS);
                         outputInfo = new DIDeviceIO(
-                            IOType.ELECTRICAL_CURRENT,
+                            IOType.Electrical,
                             amsDevice.OutputDef.GenericData.LRV,
                             amsDevice.OutputDef.GenericData.URV,
                             decimalDigits,
@@ -123,18 +121,18 @@ namespace DataConversionBridge
                                 UnitType = GetUnitType(outputUnitID),
                             },
                             PressureType.None);
-                        TransmitterTypes outputType = TransmitterTypes.ELECTRICAL_CURRENT_4_20mA;
+                        TransmitterTypes outputType = TransmitterTypes.Analog;
                         TransmitterProcessTypes processType = TransmitterProcessTypes.ASCENDING;
                         if (amsDevice.CommDef.CommType == FCINTF.DataStructure.CommType.HART)
                         {
-                            outputType = TransmitterTypes.HART_COMM;
-                            if (amsDevice.CommDef.HartData.BlockId == 80 && GetUnitType(outputUnitID) == DIUnitType.INPUT_CURRENT)
+                            outputType = TransmitterTypes.HART;
+                            if (amsDevice.CommDef.HartData.BlockId == 80 && GetUnitType(outputUnitID) == DIUnitType.Current)
                             {
-                                processType = TransmitterProcessTypes.ASCENDING_DIRECT;
+                                processType = TransmitterProcessTypes.CA;
                             }
                             else if (amsDevice.CommDef.HartData.BlockId == 80 && GetUnitType(outputUnitID) == GetUnitType(inputUnitID))
                             {
-                                processType = TransmitterProcessTypes.PV_LOOP;
+                                processType = TransmitterProcessTypes.PV;
                             }
                         }
                         range = inputInfo.URV - inputInfo.LRV;
@@ -149,7 +147,7 @@ namespace DataConversionBridge
                         break;
                     case DeviceType.PressureSwitch:
                         inputInfo = new DIDeviceIO(
-                            IOType.PRESSURE,
+                            IOType.Pressure,
                             amsDevice.InputDef.PressureData.LRV,
                             amsDevice.InputDef.PressureData.URV,
                             decimalDigits,
@@ -157,14 +155,14 @@ namespace DataConversionBridge
                             {
                                 Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
                                 Name = "",
-                                UnitType = DIUnitType.INPUT_PRESSURE
+                                UnitType = DIUnitType.Pressure
                             },
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
                         outputInfo = inputInfo;
                         float tripSetPoint = amsDevice.TestDef.SwitchTest.TripSetPoint;
                         tolerance = amsDevice.TestDef.SwitchTest.TripTolerance;
                         calPoints = new float[4];
-                        SwitchType switchType = (amsDevice.OutputDef.Switch.Form == 0 ? SwitchType.NORMAL_OPEN : SwitchType.NORMAL_CLOSE);
+                        SwitchType switchType = (amsDevice.OutputDef.Switch.Form == 0 ? SwitchType.NO : SwitchType.NC);
                         instrument = new DIInstrumentPressureSwitch(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
@@ -172,7 +170,7 @@ namespace DataConversionBridge
                         break;
                     case DeviceType.IPConverter:
                         inputInfo = new DIDeviceIO(
-                            IOType.ELECTRICAL_CURRENT,
+                            IOType.Electrical,
                             amsDevice.InputDef.GenericData.LRV,
                             amsDevice.InputDef.GenericData.URV,
                             decimalDigits,
@@ -180,11 +178,11 @@ namespace DataConversionBridge
                             {
                                 Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.GenericData.Units, DataSource.AMS),
                                 Name = "",
-                                UnitType = DIUnitType.INPUT_CURRENT
+                                UnitType = DIUnitType.Current
                             },
                             PressureType.None);
                         outputInfo = new DIDeviceIO(
-                            IOType.PRESSURE,
+                            IOType.Pressure,
                             amsDevice.OutputDef.PressureData.LRV,
                             amsDevice.OutputDef.PressureData.URV,
                             decimalDigits,
@@ -192,7 +190,7 @@ namespace DataConversionBridge
                             {
                                 Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.PressureData.Units, DataSource.AMS),
                                 Name = "",
-                                UnitType = DIUnitType.INPUT_PRESSURE
+                                UnitType = DIUnitType.Pressure
                             },
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.OutputDef.PressureData.PressureType, DataSource.AMS));
                         range = inputInfo.URV - inputInfo.LRV;
@@ -215,13 +213,13 @@ namespace DataConversionBridge
                             inputURV1 = amsDevice.InputDef.GenericData.URV;
                             inputUnitID1 = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.GenericData.Units, DataSource.AMS);
                             inputUnitType = GetUnitType(inputUnitID1);
-                            if (inputUnitType != DIUnitType.INPUT_CURRENT)
+                            if (inputUnitType != DIUnitType.Current)
                             {
                                 Entity.Log.Error(string.Format("Unsupported deviceType: {0},input unit type: {1}", deviceType, inputUnitType));
                                 return false;
                             }
                             inputInfo = new DIDeviceIO(
-                                IOType.ELECTRICAL_CURRENT,
+                                IOType.Electrical,
                                 inputLRV1,
                                 inputURV1,
                                 decimalDigits,
@@ -229,7 +227,7 @@ namespace DataConversionBridge
                                 {
                                     Id = inputUnitID1,
                                     Name = "",
-                                    UnitType = DIUnitType.INPUT_CURRENT
+                                    UnitType = DIUnitType.Current
                                 },
                                 PressureType.None);
 
@@ -237,7 +235,7 @@ namespace DataConversionBridge
                         else if (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE)
                         {
                             inputInfo = new DIDeviceIO(
-                                IOType.PRESSURE,
+                                IOType.Pressure,
                                 amsDevice.InputDef.PressureData.LRV,
                                 amsDevice.InputDef.PressureData.URV,
                                 decimalDigits,
@@ -245,7 +243,7 @@ namespace DataConversionBridge
                                 {
                                     Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
                                     Name = "",
-                                    UnitType = DIUnitType.INPUT_PRESSURE
+                                    UnitType = DIUnitType.Pressure
                                 },
                                 (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
                         }
@@ -256,7 +254,7 @@ namespace DataConversionBridge
                         }
 
                         outputInfo = new DIDeviceIO(
-                            IOType.PUISSAUX_ROTARY,
+                            IOType.Value,
                             amsDevice.OutputDef.GenericData.LRV,
                             amsDevice.OutputDef.GenericData.URV,
                             decimalDigits,
@@ -264,7 +262,7 @@ namespace DataConversionBridge
                             {
                                 Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
                                 Name = "",
-                                UnitType = DIUnitType.OUTPUT_POSITION
+                                UnitType = DIUnitType.Position
                             },
                             PressureType.None);
 
@@ -307,8 +305,8 @@ namespace DataConversionBridge
 
         static DeviceType GetDeviceType(FCINTF.DataStructure.DownloadTag amsDevice)
         {
-            DIUnitType inputDevType = DIUnitType.NONE;
-            DIUnitType outputDevType = DIUnitType.NONE;
+            DIUnitType inputDevType = DIUnitType.Undefined;
+            DIUnitType outputDevType = DIUnitType.Undefined;
 
             Entity.Log.Info(string.Format("Device Tag: {0}", amsDevice.DeviceTag));
             Entity.Log.Info(string.Format("Input device type: {0}", amsDevice.InputDef.DevType));
@@ -316,7 +314,7 @@ namespace DataConversionBridge
             switch (amsDevice.InputDef.DevType)
             {
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE:
-                    inputDevType = DIUnitType.INPUT_PRESSURE;
+                    inputDevType = DIUnitType.Pressure;
                     break;
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_RTD:
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_TEMP_TC:
@@ -336,8 +334,8 @@ namespace DataConversionBridge
             switch (amsDevice.OutputDef.DevType)
             {
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE:
-                    outputDevType = DIUnitType.INPUT_PRESSURE;
-                    if (inputDevType == DIUnitType.INPUT_CURRENT)
+                    outputDevType = DIUnitType.Pressure;
+                    if (inputDevType == DIUnitType.Current)
                     {
                         return DeviceType.IPConverter;
                     }
@@ -345,9 +343,9 @@ namespace DataConversionBridge
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_HART:
                     Entity.Log.Info(string.Format("Output AMS units: {0}", amsDevice.OutputDef.HartData.Units));
                     outputDevType = GetUnitType(DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.HartData.Units, DataSource.AMS));
-                    if (outputDevType == DIUnitType.NONE)
+                    if (outputDevType == DIUnitType.Undefined)
                     {
-                        outputDevType = DIUnitType.OUTPUT_POSITION;
+                        outputDevType = DIUnitType.Position;
                     }
                     break;
                 case FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_FREQUENCY:
@@ -366,28 +364,28 @@ namespace DataConversionBridge
             {
                 return DeviceType.PressureSwitch;
             }
-            if (inputDevType == DIUnitType.INPUT_CURRENT && outputDevType == DIUnitType.INPUT_PRESSURE)
+            if (inputDevType == DIUnitType.Current && outputDevType == DIUnitType.Pressure)
             {
                 return DeviceType.IPConverter;
             }
-            else if (inputDevType == DIUnitType.INPUT_PRESSURE && (outputDevType == DIUnitType.NONE || outputDevType == DIUnitType.INPUT_PRESSURE))
+            else if (inputDevType == DIUnitType.Pressure && (outputDevType == DIUnitType.Undefined || outputDevType == DIUnitType.Pressure))
             {
                 return DeviceType.PressureDigitalGauge;
             }
-            else if ((inputDevType == DIUnitType.INPUT_PRESSURE && (outputDevType == DIUnitType.INPUT_CURRENT || outputDevType == DIUnitType.INPUT_POWER ||
+            else if ((inputDevType == DIUnitType.Pressure && (outputDevType == DIUnitType.Current || outputDevType == DIUnitType.Voltage ||
                 (amsDevice.CommDef.CommType == FCINTF.DataStructure.CommType.HART &&
-                    (outputDevType == DIUnitType.OUTPUT_POSITION ||
-                     outputDevType == DIUnitType.INPUT_CURRENT)))))
+                    (outputDevType == DIUnitType.Position ||
+                     outputDevType == DIUnitType.Current)))))
             {
                 return DeviceType.PressureTransmitter;
             }
-            else if ((inputDevType == DIUnitType.INPUT_CURRENT || inputDevType == DIUnitType.INPUT_POWER) &&
-                (outputDevType == DIUnitType.INPUT_CURRENT || outputDevType == DIUnitType.INPUT_POWER))
+            else if ((inputDevType == DIUnitType.Current || inputDevType == DIUnitType.Voltage) &&
+                (outputDevType == DIUnitType.Current || outputDevType == DIUnitType.Voltage))
             {
                 return DeviceType.IIConverter;
             }
-            else if ((inputDevType == DIUnitType.INPUT_PRESSURE || inputDevType == DIUnitType.INPUT_CURRENT || inputDevType == DIUnitType.INPUT_POWER) &&
-                outputDevType == DIUnitType.OUTPUT_POSITION)
+            else if ((inputDevType == DIUnitType.Pressure || inputDevType == DIUnitType.Current || inputDevType == DIUnitType.Voltage) &&
+                outputDevType == DIUnitType.Position)
             {
                 return DeviceType.ValveOpeningMeter;
             }
@@ -398,47 +396,47 @@ namespace DataConversionBridge
         {
             if (unitID >= 1000 && unitID <= 1003)
             {
-                return DIUnitType.INPUT_PERCENT;
+                return DIUnitType.Percent;
             }
             else if (unitID >= 1130 && unitID <= 1158)
             {
-                return DIUnitType.INPUT_PRESSURE;
+                return DIUnitType.Pressure;
             }
             else if (unitID >= 33024 && unitID <= 33279)
             {
-                return DIUnitType.INPUT_PRESSURE;
+                return DIUnitType.Pressure;
             }
             else if (unitID >= 1209 && unitID <= 1214)
             {
-                return DIUnitType.INPUT_CURRENT;
+                return DIUnitType.Current;
             }
             else if (unitID >= 1240 && unitID <= 1244)
             {
-                return DIUnitType.INPUT_POWER;
+                return DIUnitType.Voltage;
             }
             else if (unitID >= 1281 && unitID <= 1286)
             {
-                return DIUnitType.INPUT_FREQUENCY;
+                return DIUnitType.Frequency;
             }
             else if (unitID >= 1342 && unitID <= 1346)
             {
-                return DIUnitType.OUTPUT_POSITION;
+                return DIUnitType.Position;
             }
             else if (unitID == 1588)
             {
-                return DIUnitType.NONE;
+                return DIUnitType.Undefined;
             }
             else if (unitID == 2000)
             {
-                return DIUnitType.OUTPUT_POSITION;
+                return DIUnitType.Position;
             }
             else if (unitID == 1005)
             {
-                return DIUnitType.OUTPUT_POSITION;
+                return DIUnitType.Position;
             }
             else
             {
-                return DIUnitType.NONE;
+                return DIUnitType.Undefined;
             }
         }
 

@@ -8,10 +8,7 @@ using System.Net;
 using System.Windows.Forms;
 using Selbera.Comm.Data.Common;
 using Selbera.Comm.Devices;
-using Selbera.Comm.Devices.Common;
 using Selbera.Comm.Devices.HPCTask;
-using Selbera.Comm.Devices.USB;
-using Selbera.Domain.Helper;
 using Selbera.Json;
 
 namespace DataConversionBridge

@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using DataConversionBridge.FCINTF.DataStructure;
+using Microsoft.Win32;
+using Selbera.IO.USB;
+
+namespace DataConversionBridge
+{
+    public class HPCHelper : ISerialSettings
+    {
+        private static object syncObject = new object();
+        private static volatile HPCHelper entity = null;
+
+        private int _baudRate = 9600;
+        private int _numberOfRetries;
+        private int _retryTimeout;
+        private string comGUID = "{E8390AED-7B15-11D1-B326-00001CBE02AA}";
+
+        public HPCHelper()
+        {
+        }
+
+        public static HPCHelper Entity
+        {
+            get
+            {
+                if (entity == null)
+                {
+                    lock (syncObject)
+                    {
+                        if (entity == null)
+                        {
+                            entity = new HPCHelper();
+                        }
+                    }
+                }
+                return entity;
+            }
+        }
+
+        public Int32 SessionId
+        {
+            get { return 1; }
+        }
+
+        public int BaudRate
+        {
+            get { return _baudRate; }
+            set { _baudRate = value; }
+        }
+
+        public int NumberOfRetries
+        {
+            get { return _numberOfRetries; }
+            set { _numberOfRetries = value; }
+        }
+
+        public int RetryTimeout
+        {
+            get { return _retryTimeout; }
+            set { _retryTimeout = value; }
+        }
+
+        public ushort VID
+        {
+            get { return 0x2E19; }
+        }
+
+        public ushort PID
+        {
+            get { return 0x032A; }
+        }
+
+        public string[] FindUSBLocation(ushort vid, ushort pid)
+        {
+            List<DeviceProperties> list = new List<DeviceProperties>();
+            List<string> strList = new List<string>();
+            if (!USBDevice.Find(vid, pid, ref list))
+            {
+                return null;
+            }
+
+            foreach (DeviceProperties properties in list)
+            {
+                strList.Add(properties.DeviceLocation);
+            }
+
+            return strList.ToArray();
+        }
+
+        public string COMGUID
+        {
+            get { return comGUID; }
+            set { comGUID = value; }
+        }
+
+        public bool GetRegDataInfo(string guid)
+        {
+            try
+            {
+                RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data");
+                if (key.GetValue("CommRate") != null)
+                {
+                    BaudRate = Int32.Parse(key.GetValue("CommRate").ToString());
+                }
+                if (key.GetValue("Retries") != null)
+                {
+                    NumberOfRetries = Int32.Parse(key.GetValue("Retries").ToString());
+                }
+                if (key.GetValue("RetryTimeoutMs") != null)
+                {
+                    RetryTimeout = Int32.Parse(key.GetValue("RetryTimeoutMs").ToString());
+                }
+                HPCDevice.Entity.Log.Info(string.Format("GetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}",
+                    BaudRate, NumberOfRetries, RetryTimeout));
+                return true;
+            }
+            catch
+            {
+                return false;
+            }
+        }
+
+        public bool SetRegDataInfo(string guid, int baudRate, int numberOfRetries, int retryTimeout)
+        {
+            RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data");
+            key.SetValue("CommRate", baudRate, RegistryValueKind.DWord);
+            key.SetValue("Retries", numberOfRetries, RegistryValueKind.DWord);
+            key.SetValue("RetryTimeoutMs", retryTimeout, RegistryValueKind.DWord);
+            HPCDevice.Entity.Log.Info(string.Format("SetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}",
+                baudRate, numberOfRetries, retryTimeout));
+            return true;
+        }
+
+        public int GetDeviceCapabilities()
+        {
+            int capabilities = 0;
+            try
+            {
+                string path;
+                if (IsFindFileInRoot("HPCCapabilitiesEnable.json", out path) && !string.IsNullOrEmpty(path))
+                {
+                    string str2 = System.IO.File.ReadAllText(path);
+                    HPCDevice.Entity.Log.Info("Get HPCCapabilitiesEnable.json succeed");
+                    HPCDevice.Entity.Log.Info(str2);
+
+                    CalCapabilitiesEnable enable = HPCDevice.Entity.DeSerialize<CalCapabilitiesEnable>(str2);
+                    if (enable.FCI_CAP_ID)
+                    {
+                        capabilities++;
+                    }
+                    if (enable.FCI_CAP_CALINFO)
+                    {
+                        capabilities += 2;
+                    }
+                    if (enable.FCI_CAP_DATESET)
+                    {
+                        capabilities += 4;
+                    }
+                    if (enable.FCI_CAP_TEMPSTD)
+                    {
+                        capabilities += 8;
+                    }
+                    if (enable.FCI_CAP_MEMCLEAR)
+                    {
+                        capabilities += 0x10;
+                    }
+                    if (enable.FCI_CAP_DOWNLOAD)
+                    {
+                        capabilities += 0x20;
+                    }
+                    if (enable.FCI_CAP_DLSETUP)
+                    {
+                        capabilities += 0x40;
+                    }
+                    if (enable.FCI_CAP_DLCLEANUP)
+                    {
+                        capabilities += 0x80;
+                    }
+                    if (enable.FCI_CAP_TECHNAME)
+                    {
+                        capabilities += 0x100;
+                    }
+                    if (enable.FCI_CAP_UPLOAD)
+                    {
+                        capabilities += 0x200;
+                    }
+                    return capabilities;
+                }
+                HPCDevice.Entity.Log.Error("Get HPCCapabilitiesEnable.json file failed");
+                return (0x200 | 0x20 | 1);
+            }
+            catch (Exception exception)
+            {
+                HPCDevice.Entity.Log.Error("GetDeviceCapabilities exception message: " + exception.Message);
+                HPCDevice.Entity.Log.Error("GetDeviceCapabilities exception stacktrace: " + exception.StackTrace);
+                return (0x200 | 0x20 | 1);
+            }
+        }
+
+        public bool IsFindFileInRoot(string fileName, out string filePath)
+        {
+            filePath = "";
+            string filename = AppDomain.CurrentDomain.BaseDirectory + "HPC\\";
+            if (!string.IsNullOrEmpty(filename))
+            {
+                filename = filename + fileName;
+                if (System.IO.File.Exists(filename))
+                {
+                    filePath = filename;
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
+}
