@@ -792,7 +792,7 @@ namespace DataConversionBridge
                     nextTag.ServiceNote = instrumentInfo.Note;
                     nextTag.TemperatureStd = TempStandard.ITS_90;
                     nextTag.CommDef = CommType.NONE;
-                    nextTag.ResultType = instrumentInfo.Category == Selbera.Comm.Devices.APC2.Task.Types.InstrumentCategory.Switch ? (ushort)2 : (ushort)1;
+                    nextTag.ResultType = instrumentInfo.Category == Selbera.Comm.Devices.APC2.Task.Types.InstrumentCategory.PSWC ? (ushort)2 : (ushort)1;
                     if (nextTag.ResultType == 1)//processcalibration
                     {
                         if (resultInfo != null)

@@ -2,7 +2,6 @@ namespace DataConversionBridge
 {
   using System;
   using System.Collections.Generic;
-  using DataConversionBridge.APC2.Entity;
   using Selbera.Comm.Data.Common;
   using Selbera.Comm.Devices.APC2.Task.Serialization;
   using Selbera.Comm.Devices.APC2.Task.Serialization.Base;
@@ -11,10 +10,11 @@ namespace DataConversionBridge
   using Selbera.Comm.Devices.APC2.Task.Serialization.Search;
   using Selbera.Comm.Devices.APC2.Task.Serialization.XFerFunction;
   using Selbera.Comm.Devices.APC2.Task.Types;
-  using Selbera.Domain;
 
   public class ConvertAPC2Device
   {
+    private static Logger Log { get { return APC2.Entity.Log; } }
+
     /// <summary>
     /// get 811A Instrumnet
     /// </summary>

@@ -1,0 +1,18 @@
+namespace Selbera.Comm.Devices.APC2.Task.Serialization
+{
+    /// <summary>
+    /// 测试点
+    /// </summary>
+    public class DITPoint
+    {
+        public DITPoint(double value, int decimals)
+        {
+            Value = value;
+            Decimals = decimals;
+        }
+
+        public double Value { get; private set; }
+
+        public int Decimals { get; private set; }
+    }
+}

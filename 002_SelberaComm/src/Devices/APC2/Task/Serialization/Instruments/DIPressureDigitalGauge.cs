@@ -1,0 +1,9 @@
+namespace Selbera.Comm.Devices.APC2.Task.Serialization.Instruments
+{
+    /// <summary>
+    /// 数字压力表
+    /// </summary>
+    public class DIPressureDigitalGauge : DIPressureInstrument
+    {
+    }
+}
