@@ -220,7 +220,11 @@ namespace Selbera.Comm.Devices
         private static IEnumerable<DIInstrument> Query(Dictionary<int, string> condition)
         {
             string creationFlag;
-            return tasks.Where(t => !condition.TryGetValue(4, out creationFlag) || ((int)t.CreationFlag).ToString() == creationFlag);
+            if (!condition.TryGetValue(4, out creationFlag))
+            {
+                return tasks;
+            }
+            return tasks.Where(t => ((int)t.CreationFlag).ToString() == creationFlag);
         }
 
         private static IEnumerable<KeyValuePair<DITRsultInfoHeader, DITResultInfo>> ResultsOf(string taskItemId)
