@@ -20,12 +20,6 @@ namespace DataConversionBridge.Tests
     /// </summary>
     public class APC2Tests
     {
-        static APC2Tests()
-        {
-            // The test host's application base has no trailing separator, so DataTypeMap's own load missed DataMap.xml
-            DataTypeMap.Entity.InitMap(Path.DirectorySeparatorChar + "DataMap.xml");
-        }
-
         private static APC2 Driver
         {
             get { return APC2.Entity; }

@@ -228,7 +228,7 @@ namespace DataConversionBridge
             bool result = false;
             try
             {
-                var path = $"{AppDomain.CurrentDomain.BaseDirectory}{xmlName}";
+                var path = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlName);
                 if (File.Exists(path))
                 {
                     GetMappingFormXml(path);
