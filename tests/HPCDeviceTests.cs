@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Windows.Forms;
@@ -20,12 +19,6 @@ namespace DataConversionBridge.Tests
     public class HPCDeviceTests
     {
         private static readonly HPCDevice Driver = HPCDevice.Entity;
-
-        static HPCDeviceTests()
-        {
-            // The test host's application base has no trailing separator, so DataTypeMap's own load misses DataMap.xml
-            DataTypeMap.Entity.InitMap(Path.DirectorySeparatorChar + "DataMap.xml");
-        }
 
         private static FCISTATUS Status(string answer)
         {
