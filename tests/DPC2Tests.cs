@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.IO.Ports;
 using System.Linq;
 using System.Reflection;
@@ -18,12 +17,6 @@ namespace DataConversionBridge.Tests
     /// </summary>
     public class DPC2Tests
     {
-        static DPC2Tests()
-        {
-            // The test host's application base has no trailing separator, so DataTypeMap's own load missed DataMap.xml
-            DataTypeMap.Entity.InitMap(Path.DirectorySeparatorChar + "DataMap.xml");
-        }
-
         private static DPC2 Driver
         {
             get { return DPC2.Entity; }
