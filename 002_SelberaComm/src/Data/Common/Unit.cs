@@ -86,10 +86,5 @@ namespace Selbera.Comm.Data.Common
             }
             return unit;
         }
-
-        public override string ToString()
-        {
-            return Display;
-        }
     }
 }

@@ -5,10 +5,6 @@ namespace Selbera.Comm.Data.Common
     /// </summary>
     public class iVersion
     {
-        public iVersion()
-        {
-        }
-
         public iVersion(int majorVersion, int minorVersion, int buildNumber, int revision)
         {
             MajorVersion = majorVersion;
