@@ -44,6 +44,11 @@ namespace Example
                 }
 
                 MethodInfo method = type.GetMethod(operation);
+                if (method == null)
+                {
+                    Console.WriteLine("{0}: {1} has no such operation", operation, args[0]);
+                    continue;
+                }
                 object[] parameters = new object[method.GetParameters().Length];
                 if (parameters.Length == 1)
                 {

@@ -12,6 +12,7 @@ using Selbera.Comm.Devices.APC2.Task.Serialization.Base;
 using Selbera.Comm.Devices.APC2.Task.Serialization.Instruments;
 using Xunit;
 using APC2ResultType = Selbera.Comm.Devices.APC2.Task.Types.ResultType;
+using APC2UnitType = Selbera.Comm.Devices.APC2.Task.Types.DIUnitType;
 
 namespace DataConversionBridge.Tests
 {
@@ -108,12 +109,27 @@ namespace DataConversionBridge.Tests
             Assert.Equal(new[] { "Telveria", "APC2", "APC2-210045", "2" }, shown);
         }
 
-        [Fact]
-        public void GetId_ReadsModelAndSerialFromTheCalibrator()
+        [Theory]
+        [InlineData(1, 0, 0, 28)]
+        [InlineData(1, 1, 0, 0)]  // a newer release whose version has fewer digits
+        public void GetId_ReadsModelAndSerialFromTheCalibrator(int major, int minor, int build, int revision)
         {
             OpenSerial();
-
-            GetId id = Parse<GetId>(Driver.GetId());
+            FieldInfo firmware = typeof(APC2Device).GetField("firmware", BindingFlags.NonPublic | BindingFlags.Static);
+            object shipped = firmware.GetValue(null);
+            firmware.SetValue(null, new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision));
+            GetId id;
+            try
+            {
+                using (Dialogs.Answer<Form>(form => form.Close()))  // a warning that the firmware is too old
+                {
+                    id = Parse<GetId>(Driver.GetId());
+                }
+            }
+            finally
+            {
+                firmware.SetValue(null, shipped);
+            }
 
             Assert.Equal(FCISTATUS.FCI_OK, id.Result);
             Assert.Equal(new[] { "Telveria", "APC2", "APC2-210045" }, new[] { id.CalManufacturer, id.CalModel, id.CalSerialNum });
@@ -208,17 +224,17 @@ namespace DataConversionBridge.Tests
 
         public static IEnumerable<object[]> Kinds()
         {
-            yield return new object[] { Gauge("PI-1"), "DIPressureDigitalGauge", 1141 };
-            yield return new object[] { Transmitter("PT-1"), "DIPressureTransmitter", 1141 };
-            yield return new object[] { Switch("PS-1"), "DIPressureSwitch", 1141 };
-            yield return new object[] { Tag("IP-1", Block(1, 4, 20, 39), Block(5, 3, 15, 6), Points(0, 50, 100)), "DIIPConverter", 1211 };
-            yield return new object[] { Tag("II-1", Block(1, 4, 20, 39), Block(1, 4, 20, 39), Points(0, 100)), "DIIIConverter", 1211 };
-            yield return new object[] { Tag("ZI-1", Block(1, 4, 20, 39), Block(1, 0, 100, 57), Points(0, 100)), "DIValveOpeningMeter", 1211 };
+            yield return new object[] { Gauge("PI-1"), "DIPressureDigitalGauge", 1141, APC2UnitType.PRESSURE };
+            yield return new object[] { Transmitter("PT-1"), "DIPressureTransmitter", 1141, APC2UnitType.EL };
+            yield return new object[] { Switch("PS-1"), "DIPressureSwitch", 1141, APC2UnitType.PRESSURE };
+            yield return new object[] { Tag("IP-1", Block(1, 4, 20, 39), Block(5, 3, 15, 6), Points(0, 50, 100)), "DIIPConverter", 1211, APC2UnitType.EL };
+            yield return new object[] { Tag("II-1", Block(1, 4, 20, 39), Block(1, 4, 20, 39), Points(0, 100)), "DIIIConverter", 1211, APC2UnitType.EL };
+            yield return new object[] { Tag("ZI-1", Block(1, 4, 20, 39), Block(1, 0, 100, 57), Points(0, 100)), "DIValveOpeningMeter", 1211, APC2UnitType.EL };
         }
 
         [Theory]
         [MemberData(nameof(Kinds))]
-        public void DownloadTag_StoresEachKindOnTheCalibrator(string tag, string instrumentClass, int inputUnit)
+        public void DownloadTag_StoresEachKindOnTheCalibrator(string tag, string instrumentClass, int inputUnit, APC2UnitType errorUnit)
         {
             OpenSerial();
             Driver.ClearMemory();
@@ -230,6 +246,7 @@ namespace DataConversionBridge.Tests
             Assert.Equal(instrumentClass, stored.GetType().Name);
             Assert.Equal(answer.DeviceTag, stored.Name);
             Assert.Equal(inputUnit, stored.InputRange.Unit.Id);
+            Assert.Equal(errorUnit, stored.TError.Errors[0].SegmentInfo.Unit.UnitType);  // the unit of the error segment's limits
             Assert.NotEmpty(stored.TestInfo.ProcessSetting.TestPointList);
         }
 

@@ -13,7 +13,7 @@ namespace DataConversionBridge.Tests
     /// </summary>
     internal static class Dialogs
     {
-        public static void Answer<T>(Action<T> answer) where T : Form
+        public static Timer Answer<T>(Action<T> answer) where T : Form
         {
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
@@ -26,6 +26,7 @@ namespace DataConversionBridge.Tests
                 }
             };
             timer.Start();
+            return timer;
         }
 
         public static Control Field(Form form, string name)

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
 using DataConversionBridge.FCINTF.DataStructure;
 using Microsoft.Win32;
@@ -68,9 +69,14 @@ namespace DataConversionBridge.Tests
                 case "hart":
                     t.OutputDef.DevType = kind == "hart" ? FCIBlockType.FCI_BLKTYPE_HART : FCIBlockType.FCI_BLKTYPE_GENERIC;
                     t.OutputDef.HartData.Units = UnitCodes.UNIT_MA;
-                    t.OutputDef.GenericData.LRV = 4;
-                    t.OutputDef.GenericData.URV = 20;
-                    t.OutputDef.GenericData.Units = UnitCodes.UNIT_MA;
+                    t.OutputDef.HartData.LSL = 4;
+                    t.OutputDef.HartData.USL = 20;
+                    if (kind == "analog")  // a HART output block carries its range in the HART data alone
+                    {
+                        t.OutputDef.GenericData.LRV = 4;
+                        t.OutputDef.GenericData.URV = 20;
+                        t.OutputDef.GenericData.Units = UnitCodes.UNIT_MA;
+                    }
                     t.CommDef.CommType = kind == "hart" ? CommType.HART : CommType.NONE;
                     t.CommDef.HartData.BlockId = 80;
                     t.RelationDef.RelType = FCIRelationType.FCI_RELTYPE_SQRT;
@@ -237,12 +243,27 @@ namespace DataConversionBridge.Tests
             Assert.Equal(new[] { "Telveria", "HPC810", "810A21001", "2" }, shown);
         }
 
-        [Fact]
-        public void GetId_ReportsTheCalibrator()
+        [Theory]
+        [InlineData(1, 0, 1, 28)]
+        [InlineData(2, 0, 0, 0)]  // a newer release whose version has fewer digits
+        public void GetId_ReportsTheCalibrator(int major, int minor, int build, int revision)
         {
             OpenSerial();
-
-            GetId id = Parse<GetId>(Driver.GetId());
+            FieldInfo firmware = typeof(HPC).GetField("firmware", BindingFlags.NonPublic | BindingFlags.Static);
+            object shipped = firmware.GetValue(null);
+            firmware.SetValue(null, new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision));
+            GetId id;
+            try
+            {
+                using (Dialogs.Answer<Form>(form => form.Close()))  // a warning that the firmware is too old
+                {
+                    id = Parse<GetId>(Driver.GetId());
+                }
+            }
+            finally
+            {
+                firmware.SetValue(null, shipped);
+            }
 
             Assert.Equal(FCISTATUS.FCI_OK, id.Result);
             Assert.Equal("Telveria", id.CalManufacturer);

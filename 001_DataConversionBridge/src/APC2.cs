@@ -247,11 +247,11 @@ namespace DataConversionBridge
                 Selbera.Comm.Data.Common.iVersion idVersion = _apc2.GetiVersion_Application().Result;
                 Log.Info(string.Format("majorVersion: {0}, minorVersion: {1}, BuildNumber: {2}, Revision: {3}",
                     idVersion.MajorVersion, idVersion.MinorVersion, idVersion.BuildNumber, idVersion.Revision));
-                int deviceVer;
-                if (int.TryParse(string.Format("{0}{1}{2}{3}",
+                Version deviceVer;
+                if (Version.TryParse(string.Format("{0}.{1}.{2}.{3}",
                     idVersion.MajorVersion, idVersion.MinorVersion, idVersion.BuildNumber, idVersion.Revision), out deviceVer))
                 {
-                    if (deviceVer >= 10025)
+                    if (deviceVer >= new Version(1, 0, 0, 25))
                     {
                         getId.CalManufacturer = "Telveria";
 
@@ -357,9 +357,9 @@ namespace DataConversionBridge
             string result = string.Empty;
             try
             {
-                _apc2.SetSystemTime(DateTime.Now);
-                _apc2.SetSystemDate(DateTime.Now);
-                setDateAndTime.Result = FCISTATUS.FCI_OK;
+                bool timeSet = _apc2.SetSystemTime(DateTime.Now).IsCorrect;
+                bool dateSet = _apc2.SetSystemDate(DateTime.Now).IsCorrect;
+                setDateAndTime.Result = timeSet && dateSet ? FCISTATUS.FCI_OK : FCISTATUS.FCI_FAILED;
             }
             catch (Exception e)
             {
@@ -454,6 +454,10 @@ namespace DataConversionBridge
                 if (_apc2.GetQueryTaskCount(dic).Result == 0)
                 {
                     clearMemory.Result = FCISTATUS.FCI_OK;
+                }
+                else
+                {
+                    clearMemory.Result = FCISTATUS.FCI_FAILED;
                 }
             }
             catch (Exception e)
@@ -1167,7 +1171,7 @@ namespace DataConversionBridge
             {
                 Log.Error("CalAMSResultCount exception message: " + e.Message);
                 Log.Error("CalAMSResultCount exception stacktrace: " + e.StackTrace);
-                return 0;
+                throw;
             }
             return result;
         }

@@ -43,8 +43,10 @@ namespace DataConversionBridge
             return CreateValveOpeningMeter(amsDevice, out instrument);
         }
       }
-      catch
+      catch (Exception e)
       {
+        Log.Error(string.Format("Get811AInstrumnet failed, error message: {0}", e.Message));
+        Log.Error(string.Format("Get811AInstrumnet failed, error stacktrace: {0}", e.StackTrace));
         return false;
       }
 
@@ -357,9 +359,9 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+              Id = instrument.InputRange.Unit.Id,
               Name = string.Empty,
-              UnitType = DIUnitType.PRESSURE
+              UnitType = instrument.InputRange.Unit.UnitType
             }
           },
           Tolerace = new DISpanErrorTolerance
@@ -590,9 +592,9 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+              Id = instrument.InputRange.Unit.Id,
               Name = string.Empty,
-              UnitType = DIUnitType.PRESSURE
+              UnitType = instrument.InputRange.Unit.UnitType
             }
           },
           Tolerace = new DISpanErrorTolerance

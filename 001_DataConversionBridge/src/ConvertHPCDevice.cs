@@ -17,8 +17,10 @@ namespace DataConversionBridge
             {
                 return ConvertToDIInstrument(amsDevice, out instrument, GetDeviceType(amsDevice));
             }
-            catch
+            catch (Exception ex)
             {
+                Entity.Log.Error(string.Format("Get810Instrumnet failed, error message: {0}", ex.Message));
+                Entity.Log.Error(string.Format("Get810Instrumnet failed, error stacktrace: {0}", ex.StackTrace));
                 return false;
             }
         }
@@ -108,11 +110,12 @@ namespace DataConversionBridge
                                 UnitType = DIUnitType.Pressure
                             },
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
-                        ushort outputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS);
+                        bool hartOutput = amsDevice.OutputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_HART;
+                        ushort outputUnitID = DataTypeMap.Entity.UnitsMapping((ushort)(hartOutput ? amsDevice.OutputDef.HartData.Units : amsDevice.OutputDef.GenericData.Units), DataSource.AMS);
                         outputInfo = new DIDeviceIO(
                             IOType.Electrical,
-                            amsDevice.OutputDef.GenericData.LRV,
-                            amsDevice.OutputDef.GenericData.URV,
+                            hartOutput ? amsDevice.OutputDef.HartData.LSL : amsDevice.OutputDef.GenericData.LRV,
+                            hartOutput ? amsDevice.OutputDef.HartData.USL : amsDevice.OutputDef.GenericData.URV,
                             decimalDigits,
                             new DIUnit()
                             {

@@ -382,9 +382,9 @@ namespace DataConversionBridge
             string result = string.Empty;
             try
             {
-                _dpc2.SetSystemTime(DateTime.Now);
-                _dpc2.SetSystemDate(DateTime.Now);
-                setDateAndTime.Result = FCINTF.DataStructure.FCISTATUS.FCI_OK;
+                bool timeSet = _dpc2.SetSystemTime(DateTime.Now).IsCorrect;
+                bool dateSet = _dpc2.SetSystemDate(DateTime.Now).IsCorrect;
+                setDateAndTime.Result = timeSet && dateSet ? FCINTF.DataStructure.FCISTATUS.FCI_OK : FCINTF.DataStructure.FCISTATUS.FCI_FAILED;
             }
             catch (Exception e)
             {
@@ -497,6 +497,10 @@ namespace DataConversionBridge
                 if (_dpc2.GetQueryTaskCount(queryParam).Result == 0)
                 {
                     clearMemory.Result = FCINTF.DataStructure.FCISTATUS.FCI_OK;
+                }
+                else
+                {
+                    clearMemory.Result = FCINTF.DataStructure.FCISTATUS.FCI_FAILED;
                 }
             }
             catch (Exception e)
@@ -1399,8 +1403,8 @@ namespace DataConversionBridge
                             uploadNextTag.AsLeft_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrumentInfo.InputRange.Unit.Id, DataSource.ConST);
                             List<DITResultContactPoint> resultListAsLeft = resultInfoAsLeft.ResultData.ContactPointLists[0].ResultPoints;
                             uploadNextTag.Technician = resultInfoAsLeft.Operator;
-                            float tripPoint2 = 0;
-                            float resetPoint2 = 0;
+                            float tripPoint2 = float.NaN;
+                            float resetPoint2 = float.NaN;
                             ushort tested_ = 0;
                             foreach (DITResultContactPoint L in resultListAsLeft)
                             {
@@ -1637,7 +1641,7 @@ namespace DataConversionBridge
             {
                 Log.Error("CalAMSResultCount exception message: " + e.Message);
                 Log.Error("CalAMSResultCount exception stacktrace: " + e.StackTrace);
-                return 0;
+                throw;
             }
             return allResultCount;
         }
@@ -1850,8 +1854,8 @@ namespace DataConversionBridge
                     tag.AsLeft_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrumentInfo.InputRange.Unit.Id, DataSource.ConST);
                     List<DITResultContactPoint> resultListAsLeft = asLeftResultInfo.ResultData.ContactPointLists[0].ResultPoints;
                     tag.Technician = asLeftResultInfo.Operator;
-                    float tripPoint2 = 0;
-                    float resetPoint2 = 0;
+                    float tripPoint2 = float.NaN;
+                    float resetPoint2 = float.NaN;
                     ushort tested_ = 0;
                     foreach (DITResultContactPoint L in resultListAsLeft)
                     {

@@ -152,18 +152,20 @@ namespace DataConversionBridge
         {
             try
             {
-                RegistryKey rkCOM = Registry.ClassesRoot.OpenSubKey("Wow6432Node\\CLSID\\" + guid + "\\Data");
-                if (rkCOM.GetValue("CommRate") != null)
+                using (RegistryKey rkCOM = Registry.ClassesRoot.OpenSubKey("Wow6432Node\\CLSID\\" + guid + "\\Data"))
                 {
-                    BaudRate = int.Parse(rkCOM.GetValue("CommRate").ToString());
-                }
-                if (rkCOM.GetValue("Retries") != null)
-                {
-                    NumberOfRetries = int.Parse(rkCOM.GetValue("Retries").ToString());
-                }
-                if (rkCOM.GetValue("RetryTimeoutMs") != null)
-                {
-                    RetryTimeout = int.Parse(rkCOM.GetValue("RetryTimeoutMs").ToString());
+                    if (rkCOM.GetValue("CommRate") != null)
+                    {
+                        BaudRate = int.Parse(rkCOM.GetValue("CommRate").ToString());
+                    }
+                    if (rkCOM.GetValue("Retries") != null)
+                    {
+                        NumberOfRetries = int.Parse(rkCOM.GetValue("Retries").ToString());
+                    }
+                    if (rkCOM.GetValue("RetryTimeoutMs") != null)
+                    {
+                        RetryTimeout = int.Parse(rkCOM.GetValue("RetryTimeoutMs").ToString());
+                    }
                 }
                 DPC2.Entity.Log.Info(string.Format("GetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}", BaudRate, NumberOfRetries, RetryTimeout));
                 return true;
@@ -176,10 +178,12 @@ namespace DataConversionBridge
 
         public bool SetRegDataInfo(string guid, int baudRate, int numberOfRetries, int retryTimeout)
         {
-            RegistryKey rkCOM2 = Registry.ClassesRoot.CreateSubKey("Wow6432Node\\CLSID\\" + guid + "\\Data");
-            rkCOM2.SetValue("CommRate", baudRate, RegistryValueKind.DWord);
-            rkCOM2.SetValue("Retries", numberOfRetries, RegistryValueKind.DWord);
-            rkCOM2.SetValue("RetryTimeoutMs", retryTimeout, RegistryValueKind.DWord);
+            using (RegistryKey rkCOM2 = Registry.ClassesRoot.CreateSubKey("Wow6432Node\\CLSID\\" + guid + "\\Data"))
+            {
+                rkCOM2.SetValue("CommRate", baudRate, RegistryValueKind.DWord);
+                rkCOM2.SetValue("Retries", numberOfRetries, RegistryValueKind.DWord);
+                rkCOM2.SetValue("RetryTimeoutMs", retryTimeout, RegistryValueKind.DWord);
+            }
             DPC2.Entity.Log.Info(string.Format("SetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}", baudRate, numberOfRetries, retryTimeout));
 
             return true;

@@ -310,8 +310,9 @@ namespace DataConversionBridge
                         }
                         AddValueToBiDic(amsValue, constValue, mappingType);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        log.Error($"{mappingType} mapping {nd.OuterXml} skipped: {e.Message}");
                     }
                 }
             }
@@ -348,8 +349,9 @@ namespace DataConversionBridge
                         }
                         AMS2ConSTSensorMap.Add(amsValue, constValue);
                     }
-                    catch
+                    catch (Exception e)
                     {
+                        log.Error($"ProbeType mapping {nd.OuterXml} skipped: {e.Message}");
                     }
                 }
             }

@@ -233,12 +233,12 @@ namespace DataConversionBridge
                 iVersion iVersionApp = _hpc.GetiVersion_Application().Result;
                 Log.Info(string.Format("majorVersion: {0}, minorVersion: {1}, BuildNumber: {2}, Revision: {3}",
                     iVersionApp.MajorVersion, iVersionApp.MinorVersion, iVersionApp.BuildNumber, iVersionApp.Revision));
-                int deviceRelease;
+                Version deviceRelease;
 
-                if (int.TryParse(string.Format("{0}{1}{2}{3}", iVersionApp.MajorVersion, iVersionApp.MinorVersion,
+                if (Version.TryParse(string.Format("{0}.{1}.{2}.{3}", iVersionApp.MajorVersion, iVersionApp.MinorVersion,
                     iVersionApp.BuildNumber, iVersionApp.Revision), out deviceRelease))
                 {
-                    if (deviceRelease >= 10128)
+                    if (deviceRelease >= new Version(1, 0, 1, 28))
                     {
                         o.CalManufacturer = "Telveria";
 
@@ -340,9 +340,9 @@ namespace DataConversionBridge
             string strSerialize = string.Empty;
             try
             {
-                _hpc.SetSystemTime(DateTime.Now);
-                _hpc.SetSystemDate(DateTime.Now);
-                o.Result = FCISTATUS.FCI_OK;
+                bool timeSet = _hpc.SetSystemTime(DateTime.Now).IsCorrect;
+                bool dateSet = _hpc.SetSystemDate(DateTime.Now).IsCorrect;
+                o.Result = timeSet && dateSet ? FCISTATUS.FCI_OK : FCISTATUS.FCI_FAILED;
             }
             catch (Exception e)
             {
@@ -458,6 +458,10 @@ namespace DataConversionBridge
                 if (_hpc.GetQueryTaskCount(condition).Result == 0)
                 {
                     o.Result = FCISTATUS.FCI_OK;
+                }
+                else
+                {
+                    o.Result = FCISTATUS.FCI_FAILED;
                 }
             }
             catch (Exception e)
@@ -815,7 +819,7 @@ namespace DataConversionBridge
                                 o.AsFound_Proportional.AdOutput[i] = outputValue[i];
                             }
 
-                            o.AsFound_Proportional.NumberOfTestPoints = Math.Min(calpoints.Count, o.AsLeft_Proportional.AdInput.Length);
+                            o.AsFound_Proportional.NumberOfTestPoints = Math.Min(calpoints.Count, o.AsFound_Proportional.AdInput.Length);
                             o.AsFound_Proportional.AuxEquipManufacturer = "";
                             o.AsFound_Proportional.AuxEquipModel = "";
                             o.AsFound_Proportional.AuxequipSerialnum = "";
@@ -905,7 +909,7 @@ namespace DataConversionBridge
 
                             List<float> inputValue = null, outputValue = null;
 
-                            GetResultPoints(resultAsFound, out inputValue, out outputValue);
+                            if (!GetResultPoints(resultAsFound, out inputValue, out outputValue)) { status = FCISTATUS.FCI_FAILED; }
                             
                             o.Technician = resultAsFound.Operator;
 
@@ -946,7 +950,7 @@ namespace DataConversionBridge
 
                             List<float> inputValue = null, outputValue = null;
 
-                            GetResultPoints(resultAsLeft, out inputValue, out outputValue);
+                            if (!GetResultPoints(resultAsLeft, out inputValue, out outputValue)) { status = FCISTATUS.FCI_FAILED; }
 
                             o.Technician = resultAsLeft.Operator;
 
@@ -1097,7 +1101,7 @@ namespace DataConversionBridge
             catch (Exception e)
             {
                 Log.Error("CalAMSResultCount error message: " + e.Message); Log.Error("CalAMSResultCount error stacktrace: " + e.StackTrace);
-                return 0;
+                throw;
             }
 
             return count;

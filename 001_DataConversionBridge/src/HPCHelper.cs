@@ -98,18 +98,20 @@ namespace DataConversionBridge
         {
             try
             {
-                RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data");
-                if (key.GetValue("CommRate") != null)
+                using (RegistryKey key = Registry.ClassesRoot.OpenSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data"))
                 {
-                    BaudRate = Int32.Parse(key.GetValue("CommRate").ToString());
-                }
-                if (key.GetValue("Retries") != null)
-                {
-                    NumberOfRetries = Int32.Parse(key.GetValue("Retries").ToString());
-                }
-                if (key.GetValue("RetryTimeoutMs") != null)
-                {
-                    RetryTimeout = Int32.Parse(key.GetValue("RetryTimeoutMs").ToString());
+                    if (key.GetValue("CommRate") != null)
+                    {
+                        BaudRate = Int32.Parse(key.GetValue("CommRate").ToString());
+                    }
+                    if (key.GetValue("Retries") != null)
+                    {
+                        NumberOfRetries = Int32.Parse(key.GetValue("Retries").ToString());
+                    }
+                    if (key.GetValue("RetryTimeoutMs") != null)
+                    {
+                        RetryTimeout = Int32.Parse(key.GetValue("RetryTimeoutMs").ToString());
+                    }
                 }
                 HPCDevice.Entity.Log.Info(string.Format("GetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}",
                     BaudRate, NumberOfRetries, RetryTimeout));
@@ -123,10 +125,12 @@ namespace DataConversionBridge
 
         public bool SetRegDataInfo(string guid, int baudRate, int numberOfRetries, int retryTimeout)
         {
-            RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data");
-            key.SetValue("CommRate", baudRate, RegistryValueKind.DWord);
-            key.SetValue("Retries", numberOfRetries, RegistryValueKind.DWord);
-            key.SetValue("RetryTimeoutMs", retryTimeout, RegistryValueKind.DWord);
+            using (RegistryKey key = Registry.ClassesRoot.CreateSubKey(@"Wow6432Node\CLSID\" + guid + @"\Data"))
+            {
+                key.SetValue("CommRate", baudRate, RegistryValueKind.DWord);
+                key.SetValue("Retries", numberOfRetries, RegistryValueKind.DWord);
+                key.SetValue("RetryTimeoutMs", retryTimeout, RegistryValueKind.DWord);
+            }
             HPCDevice.Entity.Log.Info(string.Format("SetRegDataInfo -> CommRate: {0}, Retries: {1}, RetryTimeoutMs: {2}",
                 baudRate, numberOfRetries, retryTimeout));
             return true;

@@ -29,6 +29,11 @@ namespace Selbera.Comm.Devices
         /// </summary>
         private static TimeSpan clockOffset = new DateTime(2020, 1, 1, 8, 0, 0) - DateTime.Now;
 
+        /// <summary>
+        /// 应用程序固件版本
+        /// </summary>
+        private static iVersion firmware = new iVersion(1, 0, 0, 28);
+
         private readonly string link;
         private bool isOpen;
 
@@ -75,7 +80,7 @@ namespace Selbera.Comm.Devices
 
         public iResponse<iVersion> GetiVersion_Application()
         {
-            return Respond(new iVersion(1, 0, 0, 28));
+            return Respond(firmware);
         }
 
         public iResponse<SystemCalbrationTimeInfo> GetSystemCalbrationTimeInfo()

@@ -21,6 +21,9 @@ namespace Selbera.Comm.Devices
         private static DateTime clockSetTo = new DateTime(2020, 1, 1);
         private static DateTime clockSetAt = DateTime.Now;
 
+        // 应用程序固件版本
+        private static iVersion firmware = new iVersion(1, 0, 1, 28);
+
         private string link;
         private bool opened;
 
@@ -63,7 +66,7 @@ namespace Selbera.Comm.Devices
 
         public iResponse<iVersion> GetiVersion_Application()
         {
-            return Answer(() => new iVersion(1, 0, 1, 28));
+            return Answer(() => firmware);
         }
 
         public iResponse SetSystemTime(DateTime time)
