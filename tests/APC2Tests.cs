@@ -115,21 +115,7 @@ namespace DataConversionBridge.Tests
         public void GetId_ReadsModelAndSerialFromTheCalibrator(int major, int minor, int build, int revision)
         {
             OpenSerial();
-            FieldInfo firmware = typeof(APC2Device).GetField("firmware", BindingFlags.NonPublic | BindingFlags.Static);
-            object shipped = firmware.GetValue(null);
-            firmware.SetValue(null, new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision));
-            GetId id;
-            try
-            {
-                using (Dialogs.Answer<Form>(form => form.Close()))  // a warning that the firmware is too old
-                {
-                    id = Parse<GetId>(Driver.GetId());
-                }
-            }
-            finally
-            {
-                firmware.SetValue(null, shipped);
-            }
+            GetId id = Parse<GetId>(Firmware.Run(typeof(APC2Device), new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision), Driver.GetId));
 
             Assert.Equal(FCISTATUS.FCI_OK, id.Result);
             Assert.Equal(new[] { "Telveria", "APC2", "APC2-210045" }, new[] { id.CalManufacturer, id.CalModel, id.CalSerialNum });

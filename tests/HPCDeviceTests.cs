@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO.Ports;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using DataConversionBridge.FCINTF.DataStructure;
 using Microsoft.Win32;
@@ -249,21 +248,7 @@ namespace DataConversionBridge.Tests
         public void GetId_ReportsTheCalibrator(int major, int minor, int build, int revision)
         {
             OpenSerial();
-            FieldInfo firmware = typeof(HPC).GetField("firmware", BindingFlags.NonPublic | BindingFlags.Static);
-            object shipped = firmware.GetValue(null);
-            firmware.SetValue(null, new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision));
-            GetId id;
-            try
-            {
-                using (Dialogs.Answer<Form>(form => form.Close()))  // a warning that the firmware is too old
-                {
-                    id = Parse<GetId>(Driver.GetId());
-                }
-            }
-            finally
-            {
-                firmware.SetValue(null, shipped);
-            }
+            GetId id = Parse<GetId>(Firmware.Run(typeof(HPC), new Selbera.Comm.Data.Common.iVersion(major, minor, build, revision), Driver.GetId));
 
             Assert.Equal(FCISTATUS.FCI_OK, id.Result);
             Assert.Equal("Telveria", id.CalManufacturer);
