@@ -796,8 +796,8 @@ namespace DataConversionBridge
                     nextTag.ServiceNote = instrumentInfo.Note;
                     nextTag.TemperatureStd = TempStandard.ITS_90;
                     nextTag.CommDef = CommType.NONE;
-                    nextTag.ResultType = instrumentInfo.Category == Selbera.Comm.Devices.APC2.Task.Types.InstrumentCategory.PSWC ? (ushort)2 : (ushort)1;
-                    if (nextTag.ResultType == 1)//processcalibration
+                    nextTag.ResultType = instrumentInfo.Category == Selbera.Comm.Devices.APC2.Task.Types.InstrumentCategory.PSWC ? (int)ResultType.SWITCH : (int)ResultType.PROPORTIONAL;
+                    if (nextTag.ResultType == (int)ResultType.PROPORTIONAL)//processcalibration
                     {
                         if (resultInfo != null)
                         {
@@ -812,15 +812,15 @@ namespace DataConversionBridge
                             {
                                 if (instrumentInfo.OutputRange.Unit.Name == "%")
                                 {
-                                    nextTag.AsFound_Proportional.OutputRangeUnits = 57;
+                                    nextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrumentInfo.OutputRange.Unit.Name == "°")
                                 {
-                                    nextTag.AsFound_Proportional.OutputRangeUnits = 143;
+                                    nextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    nextTag.AsFound_Proportional.OutputRangeUnits = 252;
+                                    nextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else
@@ -874,15 +874,15 @@ namespace DataConversionBridge
                             {
                                 if (instrumentInfo.OutputRange.Unit.Name == "%")
                                 {
-                                    nextTag.AsLeft_Proportional.OutputRangeUnits = 57;
+                                    nextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrumentInfo.OutputRange.Unit.Name == "°")
                                 {
-                                    nextTag.AsLeft_Proportional.OutputRangeUnits = 143;
+                                    nextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    nextTag.AsLeft_Proportional.OutputRangeUnits = 252;
+                                    nextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else

@@ -135,7 +135,7 @@ namespace DataConversionBridge
                     (instrument as DITemperatureInstrument).IsTC = true;
                     (instrument as DITemperatureInstrument).TSensorName = Entity.AMS2ConSTSensorTypeMapping(amsDevice.InputDef.TempTcData.ProbeType);
                     (instrument as DITemperatureInstrument).TSensorSN = "";
-                    (instrument as DITemperatureInstrument).InnerCJCEnable = (amsDevice.InputDef.TempTcData.CJC != 3);
+                    (instrument as DITemperatureInstrument).InnerCJCEnable = (amsDevice.InputDef.TempTcData.CJC != (ushort)ThermocoupleCJCOptions.TC_CJC_MANUAL);
                     (instrument as DITemperatureInstrument).CjcFixedValue = amsDevice.InputDef.TempTcData.ManualCJC; ;
                     (instrument as DITemperatureInstrument).Wire = Wires.Two;
                     break;
@@ -151,7 +151,7 @@ namespace DataConversionBridge
                     (instrument as DITemperatureInstrument).IsTC = true;
                     (instrument as DITemperatureInstrument).TSensorName = Entity.AMS2ConSTSensorTypeMapping(amsDevice.InputDef.TempMeasTcData.ProbeType);
                     (instrument as DITemperatureInstrument).TSensorSN = "";
-                    (instrument as DITemperatureInstrument).InnerCJCEnable = (amsDevice.InputDef.TempMeasTcData.CJC != 3);
+                    (instrument as DITemperatureInstrument).InnerCJCEnable = (amsDevice.InputDef.TempMeasTcData.CJC != (ushort)ThermocoupleCJCOptions.TC_CJC_MANUAL);
                     (instrument as DITemperatureInstrument).CjcFixedValue = amsDevice.InputDef.TempMeasTcData.ManualCJC;
                     (instrument as DITemperatureInstrument).Wire = Wires.Two;
                     break;

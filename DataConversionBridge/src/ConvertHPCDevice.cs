@@ -39,7 +39,7 @@ namespace DataConversionBridge
                 #region general instrument parameters
 
                 Guid id = System.Guid.NewGuid();
-                TaskCreationFlags flags = (TaskCreationFlags)0x02;
+                TaskCreationFlags flags = TaskCreationFlags.AMS_Create;
                 string name = amsDevice.DeviceTag;
                 Entity.Log.Info(string.Format("deviceName: {0}", name));
                 string serialNo = amsDevice.DeviceSerialNum;

@@ -1210,15 +1210,15 @@ namespace DataConversionBridge
                         instrumentInfo.Category == Selbera.Comm.Devices.DPC2.InstrumentCategory.LimitSwitch ||
                         instrumentInfo.Category == Selbera.Comm.Devices.DPC2.InstrumentCategory.TemperatureSwitch)
                     {
-                        uploadNextTag.ResultType = 2;
+                        uploadNextTag.ResultType = (int)FCINTF.DataStructure.ResultType.SWITCH;
                     }
                     else
                     {
-                        uploadNextTag.ResultType = 1;
+                        uploadNextTag.ResultType = (int)FCINTF.DataStructure.ResultType.PROPORTIONAL;
                     }
 
                     #region ResultType proportional
-                    if (uploadNextTag.ResultType == 1)
+                    if (uploadNextTag.ResultType == (int)FCINTF.DataStructure.ResultType.PROPORTIONAL)
                     {
                         if (resultInfoAsFound != null)
                         {
@@ -1238,15 +1238,15 @@ namespace DataConversionBridge
                             {
                                 if (instrumentInfo.OutputRange.Unit.Name == "%")
                                 {
-                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = 57;
+                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrumentInfo.OutputRange.Unit.Name == "°")
                                 {
-                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = 143;
+                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = 252;
+                                    uploadNextTag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else
@@ -1293,15 +1293,15 @@ namespace DataConversionBridge
                             {
                                 if (instrumentInfo.OutputRange.Unit.Name == "%")
                                 {
-                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = 57;
+                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrumentInfo.OutputRange.Unit.Name == "°")
                                 {
-                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = 143;
+                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = 252;
+                                    uploadNextTag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else
@@ -1663,14 +1663,14 @@ namespace DataConversionBridge
                 instrumentInfo.Category == InstrumentCategory.LimitSwitch ||
                 instrumentInfo.Category == InstrumentCategory.TemperatureSwitch)
             {
-                tag.ResultType = 2;
+                tag.ResultType = (int)FCINTF.DataStructure.ResultType.SWITCH;
             }
             else
             {
-                tag.ResultType = 1;
+                tag.ResultType = (int)FCINTF.DataStructure.ResultType.PROPORTIONAL;
             }
 
-            if (tag.ResultType == 1)
+            if (tag.ResultType == (int)FCINTF.DataStructure.ResultType.PROPORTIONAL)
             {
                 if (asFoundResultInfo != null)
                 {
@@ -1690,15 +1690,15 @@ namespace DataConversionBridge
                     {
                         if (instrumentInfo.OutputRange.Unit.Name == "%")
                         {
-                            tag.AsFound_Proportional.OutputRangeUnits = 57;
+                            tag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                         }
                         else if (instrumentInfo.OutputRange.Unit.Name == "°")
                         {
-                            tag.AsFound_Proportional.OutputRangeUnits = 143;
+                            tag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                         }
                         else
                         {
-                            tag.AsFound_Proportional.OutputRangeUnits = 252;
+                            tag.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                         }
                     }
                     else
@@ -1745,15 +1745,15 @@ namespace DataConversionBridge
                     {
                         if (instrumentInfo.OutputRange.Unit.Name == "%")
                         {
-                            tag.AsLeft_Proportional.OutputRangeUnits = 57;
+                            tag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                         }
                         else if (instrumentInfo.OutputRange.Unit.Name == "°")
                         {
-                            tag.AsLeft_Proportional.OutputRangeUnits = 143;
+                            tag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                         }
                         else
                         {
-                            tag.AsLeft_Proportional.OutputRangeUnits = 252;
+                            tag.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                         }
                     }
                     else

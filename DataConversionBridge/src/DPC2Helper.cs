@@ -204,52 +204,52 @@ namespace DataConversionBridge
                     var curCalDefine = DPC2.Entity.DeSerialize<CalCapabilitiesEnable>(fileContent);
                     if (curCalDefine.FCI_CAP_ID)
                     {
-                        intCapabilities += 1;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_ID;
                     }
 
                     if (curCalDefine.FCI_CAP_CALINFO)
                     {
-                        intCapabilities += 2;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_CALINFO;
                     }
 
                     if (curCalDefine.FCI_CAP_DATESET)
                     {
-                        intCapabilities += 4;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_DATESET;
                     }
 
                     if (curCalDefine.FCI_CAP_TEMPSTD)
                     {
-                        intCapabilities += 8;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_TEMPSTD;
                     }
 
                     if (curCalDefine.FCI_CAP_MEMCLEAR)
                     {
-                        intCapabilities += 16;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_MEMCLEAR;
                     }
 
                     if (curCalDefine.FCI_CAP_DOWNLOAD)
                     {
-                        intCapabilities += 32;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_DOWNLOAD;
                     }
 
                     if (curCalDefine.FCI_CAP_DLSETUP)
                     {
-                        intCapabilities += 64;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_DLSETUP;
                     }
 
                     if (curCalDefine.FCI_CAP_DLCLEANUP)
                     {
-                        intCapabilities += 128;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_DLCLEANUP;
                     }
 
                     if (curCalDefine.FCI_CAP_TECHNAME)
                     {
-                        intCapabilities += 256;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_TECHNAME;
                     }
 
                     if (curCalDefine.FCI_CAP_UPLOAD)
                     {
-                        intCapabilities += 512;
+                        intCapabilities += (int)CalibratorCapabilities.FCI_CAP_UPLOAD;
                     }
                     return intCapabilities;
                 }

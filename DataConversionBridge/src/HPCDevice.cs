@@ -765,9 +765,9 @@ namespace DataConversionBridge
                     o.ServiceNote = instrument.Notes;
                     o.TemperatureStd = TempStandard.ITS_90;
                     o.CommDef = CommType.NONE;
-                    o.ResultType = instrument.Category == InstrumentCategory.PressureSwitch ? 2 : 1;
+                    o.ResultType = instrument.Category == InstrumentCategory.PressureSwitch ? (int)ResultType.SWITCH : (int)ResultType.PROPORTIONAL;
 
-                    if (o.ResultType == 1)
+                    if (o.ResultType == (int)ResultType.PROPORTIONAL)
                     {
                         if (resultAsFound != null)
                         {
@@ -783,15 +783,15 @@ namespace DataConversionBridge
                             {
                                 if (instrument.OutputInfo.Unit.Name == "%")
                                 {
-                                    o.AsFound_Proportional.OutputRangeUnits = 57;
+                                    o.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrument.OutputInfo.Unit.Name == "°")
                                 {
-                                    o.AsFound_Proportional.OutputRangeUnits = 143;
+                                    o.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    o.AsFound_Proportional.OutputRangeUnits = 252;
+                                    o.AsFound_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else
@@ -848,15 +848,15 @@ namespace DataConversionBridge
                             {
                                 if (instrument.OutputInfo.Unit.Name == "%")
                                 {
-                                    o.AsLeft_Proportional.OutputRangeUnits = 57;
+                                    o.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_PCT;
                                 }
                                 else if (instrument.OutputInfo.Unit.Name == "°")
                                 {
-                                    o.AsLeft_Proportional.OutputRangeUnits = 143;
+                                    o.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_DEG;
                                 }
                                 else
                                 {
-                                    o.AsLeft_Proportional.OutputRangeUnits = 252;
+                                    o.AsLeft_Proportional.OutputRangeUnits = (int)UnitCodes.UNIT_UNKNOWN;
                                 }
                             }
                             else
