@@ -437,7 +437,7 @@ namespace DataConversionBridge
                 while (queryTaskCount > 0)
                 {
                     List<DITTaskHeader> resultInfo =
-                        _apc2.GetQueryTaskHeader(dic, (int)(count * 10), (ushort)(queryTaskCount <= 10 ? (ushort)queryTaskCount : 10)).Result;
+                        _apc2.GetQueryTaskHeader(dic, count * 10, (ushort)(queryTaskCount <= 10 ? (ushort)queryTaskCount : 10)).Result;
                     if (resultInfo != null && resultInfo.Count > 0)
                     {
                         allTaskHeaders.AddRange(resultInfo);
@@ -660,7 +660,7 @@ namespace DataConversionBridge
                             Log.Info("_apc2.GetQueryTaskHeader succeed");
                             break;
                         }
-                        resultInfo = _apc2.GetQueryTaskHeader(dic, (int)(count * 10),
+                        resultInfo = _apc2.GetQueryTaskHeader(dic, count * 10,
                             queryTaskCount <= 10 ? (ushort)(queryTaskCount) : (ushort)10).Result;
                     }
 
@@ -1148,7 +1148,7 @@ namespace DataConversionBridge
                             Log.Info("_apc2.GetQueryTaskHeader succeed");
                             break;
                         }
-                        resultInfo = _apc2.GetQueryTaskHeader(dic, (int)(count * 10),
+                        resultInfo = _apc2.GetQueryTaskHeader(dic, count * 10,
                             queryTaskCount <= 10 ? (ushort)(queryTaskCount) : (ushort)10).Result;
                     }
 

@@ -163,7 +163,7 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+              Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
               Name = string.Empty,
               UnitType = DIUnitType.PRESSURE
             }
@@ -261,7 +261,7 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
+              Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.InputDef.PressureData.Units, DataSource.AMS),
               Name = string.Empty,
               UnitType = DIUnitType.PRESSURE
             }
@@ -463,7 +463,7 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
+              Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
               Name = string.Empty,
               UnitType = DIUnitType.EL
             }
@@ -691,7 +691,7 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
+              Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
               Name = string.Empty,
               UnitType = DIUnitType.EL
             }
@@ -792,7 +792,7 @@ namespace DataConversionBridge
             UpperDecimals = 3,
             Unit = new DIUnit
             {
-              Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
+              Id = DataTypeMap.Entity.UnitsMapping((ushort)amsDevice.OutputDef.GenericData.Units, DataSource.AMS),
               Name = string.Empty,
               UnitType = DIUnitType.EL
             }
@@ -874,7 +874,7 @@ namespace DataConversionBridge
     public static bool GetDIUnit(out DIUnit diUnit, FCINTF.DataStructure.UnitCodes unitCodes)
     {
       diUnit = new DIUnit();
-      diUnit.Id = (int)DataTypeMap.Entity.UnitsMapping((ushort)unitCodes, DataSource.AMS);
+      diUnit.Id = DataTypeMap.Entity.UnitsMapping((ushort)unitCodes, DataSource.AMS);
       return true;
     }
 

@@ -72,8 +72,7 @@ namespace DataConversionBridge
                     DPC2.Entity.Log.Error(String.Format("CreatInstantaneousFlowmeter FCI_ERR_OUT_UNITS: not supported."));
                     return false;
                 }
-                Unit out_Unit = Unit.Parse((int)outputtUnit);
-                instrument.OutputRange = GetDITRange(lrv, urv, out_Unit, type);
+                instrument.OutputRange = GetDITRange(lrv, urv, Unit.Parse(outputtUnit), type);
 
                 instrument.XferFunction = GetDIXferFunction((XferFunType)Entity.XferFunctionMapping((UInt16)amsDevice.RelationDef.RelType, DataSource.AMS));
                 if (instrument.XferFunction is DIStandardXferFunction)
@@ -170,8 +169,7 @@ namespace DataConversionBridge
                             DPC2.Entity.Log.Error(String.Format("CreatInstantaneousFlowmeter FCI_ERR_IN_UNITS: not supported."));
                             return false;
                         }
-                        Unit out_Unit = Unit.Parse((int)gUnit);
-                        instrument.InputRange = GetDITRange(amsDevice.InputDef.GenericData.LRV, amsDevice.InputDef.GenericData.URV, out_Unit, type);
+                        instrument.InputRange = GetDITRange(amsDevice.InputDef.GenericData.LRV, amsDevice.InputDef.GenericData.URV, Unit.Parse(gUnit), type);
                         break;
                     case FCIBlockType.FCI_BLKTYPE_TEMP_RTD:
                     case FCIBlockType.FCI_BLKTYPE_FREQUENCY:

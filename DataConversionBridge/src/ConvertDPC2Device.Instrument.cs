@@ -83,8 +83,7 @@ namespace DataConversionBridge
                 }
                 else
                 {
-                    var gId = new Guid(GroupId);
-                    instrument.GroupID = gId;
+                    instrument.GroupID = new Guid(GroupId);
                 }
                 instrument.ResultCount = 0;
                 instrument.SearchKey = new DITaskFuzzySearchKey(instrument.Name, instrument.SN, instrument.Owner, instrument.Location, instrument.Note);
@@ -136,7 +135,7 @@ namespace DataConversionBridge
                     (instrument as DITemperatureInstrument).TSensorName = Entity.AMS2ConSTSensorTypeMapping(amsDevice.InputDef.TempTcData.ProbeType);
                     (instrument as DITemperatureInstrument).TSensorSN = "";
                     (instrument as DITemperatureInstrument).InnerCJCEnable = (amsDevice.InputDef.TempTcData.CJC != (ushort)ThermocoupleCJCOptions.TC_CJC_MANUAL);
-                    (instrument as DITemperatureInstrument).CjcFixedValue = amsDevice.InputDef.TempTcData.ManualCJC; ;
+                    (instrument as DITemperatureInstrument).CjcFixedValue = amsDevice.InputDef.TempTcData.ManualCJC;
                     (instrument as DITemperatureInstrument).Wire = Wires.Two;
                     break;
                 case FCIBlockType.FCI_BLKTYPE_TEMP_MEASRTD:
@@ -145,7 +144,7 @@ namespace DataConversionBridge
                     (instrument as DITemperatureInstrument).TSensorSN = "";
                     (instrument as DITemperatureInstrument).InnerCJCEnable = false;
                     (instrument as DITemperatureInstrument).CjcFixedValue = 0;
-                    (instrument as DITemperatureInstrument).Wire = (Wires)amsDevice.InputDef.TempMeasRtdData.NumWires; ;
+                    (instrument as DITemperatureInstrument).Wire = (Wires)amsDevice.InputDef.TempMeasRtdData.NumWires;
                     break;
                 case FCIBlockType.FCI_BLKTYPE_TEMP_MEASTC:
                     (instrument as DITemperatureInstrument).IsTC = true;
@@ -158,7 +157,7 @@ namespace DataConversionBridge
                 default:
                     ret = FCISTATUS.FCI_ERR_INOUT;
                     break;
-            };
+            }
 
             return instrument;
         }

@@ -32,7 +32,7 @@ namespace DataConversionBridge
                 if (ditRange is DIPressureRange)
                 {
                     (ditRange as DIPressureRange).PType = pType;
-                    ditRange.Unit = new DIUnit() { Id = (int)unit, Name = "", UnitType = unitType };
+                    ditRange.Unit = new DIUnit() { Id = unit, Name = "", UnitType = unitType };
                 }
             }
 
@@ -47,7 +47,7 @@ namespace DataConversionBridge
             {
                 CreateDITRange(lrv, urv, ditRange);
 
-                ditRange.Unit = new DIUnit() { Id = (int)unit, Name = "", UnitType = unitType };
+                ditRange.Unit = new DIUnit() { Id = unit, Name = "", UnitType = unitType };
                 return ditRange;
             }
             else

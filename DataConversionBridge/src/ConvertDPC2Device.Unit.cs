@@ -12,7 +12,7 @@ namespace DataConversionBridge
         public static bool GetDIUnit(out DIUnit diUnit,UnitCodes unitCodes)
         {
             diUnit = new DIUnit();
-            diUnit.Id = (int)Entity.UnitsMapping((UInt16)unitCodes, DataSource.AMS);
+            diUnit.Id = Entity.UnitsMapping((UInt16)unitCodes, DataSource.AMS);
 
             return true;
         }

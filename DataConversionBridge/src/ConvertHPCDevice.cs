@@ -82,7 +82,6 @@ namespace DataConversionBridge
                             (PressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS));
                         outputInfo = inputInfo;
                         ushort repeatNumber = 100;
-                        tolerance = amsDevice.TestDef.Test.MaxErrorLimit;
                         float range = inputInfo.URV - inputInfo.LRV;
                         for (int i = 0; i < calPoints.Length; i++)
                         {
@@ -452,8 +451,6 @@ namespace DataConversionBridge
                 Entity.Log.Error("instrument is null");
                 return false;
             }
-            DateTime updateTime = instrument.UpdateTime;
-            DateTime createTime = instrument.CreateTime;
             if (instrument.OutputInfo != null)
             {
                 if (instrument.OutputInfo.Unit == null)
@@ -480,7 +477,6 @@ namespace DataConversionBridge
                 Entity.Log.Error("InputInfo is null");
                 retVal = false;
             }
-            Guid id = instrument.Id;
             return retVal;
         }
     }

@@ -1227,8 +1227,7 @@ namespace DataConversionBridge
                             int inputRangeUnits = instrumentInfo.InputRange.Unit.Id;
                             if (inputRangeUnits == 2000)
                             {
-                                Unit unit = Unit.Parse(instrumentInfo.InputRange.Unit.Name);
-                                inputRangeUnits = unit.Value;
+                                inputRangeUnits = Unit.Parse(instrumentInfo.InputRange.Unit.Name).Value;
                             }
                             uploadNextTag.AsFound_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)inputRangeUnits, DataSource.ConST);
                             uploadNextTag.AsFound_Proportional.OutputLowerRangeValue = instrumentInfo.OutputRange.LRV;
@@ -1679,8 +1678,7 @@ namespace DataConversionBridge
                     int inputRangeUnits = instrumentInfo.InputRange.Unit.Id;
                     if (inputRangeUnits == 2000)
                     {
-                        Unit unit = Unit.Parse(instrumentInfo.InputRange.Unit.Name);
-                        inputRangeUnits = unit.Value;
+                        inputRangeUnits = Unit.Parse(instrumentInfo.InputRange.Unit.Name).Value;
                     }
                     tag.AsFound_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)inputRangeUnits, DataSource.ConST);
                     tag.AsFound_Proportional.OutputLowerRangeValue = instrumentInfo.OutputRange.LRV;

@@ -80,7 +80,7 @@ namespace DataConversionBridge
                     return newValue2;
 
                 default:
-                    return (UInt16)0;
+                    return 0;
             }
         }
         /// <summary>
@@ -102,7 +102,7 @@ namespace DataConversionBridge
                     log.Info($"{xferFunction}, {DataSource.ConST}:convert Xferfunction id: {newValue2}, source: {DataSource.AMS}");
                     return newValue2;
                 default:
-                    return (UInt16)0;
+                    return 0;
             }
         }
         /// <summary>
@@ -124,7 +124,7 @@ namespace DataConversionBridge
                     log.Info($"{PType}, {DataSource.ConST}:convert pressure type id: {newValue2}, source: {DataSource.AMS}");
                     return newValue2;
                 default:
-                    return (UInt16)0;
+                    return 0;
             }
         }
         /// <summary>
@@ -146,7 +146,7 @@ namespace DataConversionBridge
                     log.Info($"{Type}, {DataSource.ConST}:convert SwitchSetActionType id: {newValue2}, source: {DataSource.AMS}");
                     return newValue2;
                 default:
-                    return (UInt16)0;
+                    return 0;
             }
         }
         /// <summary>
@@ -164,7 +164,7 @@ namespace DataConversionBridge
                 case DataSource.ConST:
                     return AMS2ConSTSwitchCategoryMap.GetBySecond(Category);
                 default:
-                    return (UInt16)0;
+                    return 0;
             }
         }
         /// <summary>

@@ -773,7 +773,7 @@ namespace DataConversionBridge
                         {
                             o.AsFound_Proportional.InputLowerRangeValue = instrument.InputInfo.LRV;
                             o.AsFound_Proportional.InputUpperRangeValue = instrument.InputInfo.URV;
-                            o.AsFound_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)instrument.InputInfo.Unit.Id, DataSource.ConST);
+                            o.AsFound_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping(instrument.InputInfo.Unit.Id, DataSource.ConST);
                             o.AsFound_Proportional.OutputLowerRangeValue = instrument.OutputInfo.LRV;
                             o.AsFound_Proportional.OutputUpperRangeValue = instrument.OutputInfo.URV;
 
@@ -796,7 +796,7 @@ namespace DataConversionBridge
                             }
                             else
                             {
-                                o.AsFound_Proportional.OutputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)instrument.OutputInfo.Unit.Id, DataSource.ConST);
+                                o.AsFound_Proportional.OutputRangeUnits = DataTypeMap.Entity.UnitsMapping(instrument.OutputInfo.Unit.Id, DataSource.ConST);
                             }
 
                             o.AsFound_Proportional.Relationship = (FCIRelationType)DataTypeMap.Entity.XferFunctionMapping((ushort)instrument.XferFunType, DataSource.ConST);
@@ -824,7 +824,7 @@ namespace DataConversionBridge
                             o.AsFound_Proportional.AuxEquipModel = "";
                             o.AsFound_Proportional.AuxequipSerialnum = "";
                             o.AsFound_Proportional.AmbientTemperature = resultAsFound.Temperature;
-                            o.AsFound_Proportional.AmbientTemperatureUnits = DataTypeMap.Entity.UnitsMapping((ushort)resultAsFound.TemperatureUnitId, DataSource.ConST);
+                            o.AsFound_Proportional.AmbientTemperatureUnits = DataTypeMap.Entity.UnitsMapping(resultAsFound.TemperatureUnitId, DataSource.ConST);
                             o.AsFound_Proportional.TestDate.Year = (ushort)resultAsFound.ExecuteDateTime.Year;
                             o.AsFound_Proportional.TestDate.Month = (ushort)resultAsFound.ExecuteDateTime.Month;
                             o.AsFound_Proportional.TestDate.DayOfWeek = (ushort)resultAsFound.ExecuteDateTime.DayOfWeek;
@@ -838,7 +838,7 @@ namespace DataConversionBridge
                         {
                             o.AsLeft_Proportional.InputLowerRangeValue = instrument.InputInfo.LRV;
                             o.AsLeft_Proportional.InputUpperRangeValue = instrument.InputInfo.URV;
-                            o.AsLeft_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)instrument.InputInfo.Unit.Id, DataSource.ConST);
+                            o.AsLeft_Proportional.InputRangeUnits = DataTypeMap.Entity.UnitsMapping(instrument.InputInfo.Unit.Id, DataSource.ConST);
                             o.AsLeft_Proportional.OutputLowerRangeValue = instrument.OutputInfo.LRV;
                             o.AsLeft_Proportional.OutputUpperRangeValue = instrument.OutputInfo.URV;
 
@@ -861,7 +861,7 @@ namespace DataConversionBridge
                             }
                             else
                             {
-                                o.AsLeft_Proportional.OutputRangeUnits = DataTypeMap.Entity.UnitsMapping((ushort)instrument.OutputInfo.Unit.Id, DataSource.ConST);
+                                o.AsLeft_Proportional.OutputRangeUnits = DataTypeMap.Entity.UnitsMapping(instrument.OutputInfo.Unit.Id, DataSource.ConST);
                             }
 
                             o.AsLeft_Proportional.Relationship = (FCIRelationType)DataTypeMap.Entity.XferFunctionMapping((ushort)instrument.XferFunType, DataSource.ConST);
@@ -889,7 +889,7 @@ namespace DataConversionBridge
                             o.AsLeft_Proportional.AuxEquipModel = "";
                             o.AsLeft_Proportional.AuxequipSerialnum = "";
                             o.AsLeft_Proportional.AmbientTemperature = resultAsLeft.Temperature;
-                            o.AsLeft_Proportional.AmbientTemperatureUnits = DataTypeMap.Entity.UnitsMapping((ushort)resultAsLeft.TemperatureUnitId, DataSource.ConST);
+                            o.AsLeft_Proportional.AmbientTemperatureUnits = DataTypeMap.Entity.UnitsMapping(resultAsLeft.TemperatureUnitId, DataSource.ConST);
                             o.AsLeft_Proportional.TestDate.Year = (ushort)resultAsLeft.ExecuteDateTime.Year;
                             o.AsLeft_Proportional.TestDate.Month = (ushort)resultAsLeft.ExecuteDateTime.Month;
                             o.AsLeft_Proportional.TestDate.DayOfWeek = (ushort)resultAsLeft.ExecuteDateTime.DayOfWeek;
@@ -904,7 +904,7 @@ namespace DataConversionBridge
                     {
                         if (resultAsFound != null)
                         {
-                            o.AsFound_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrument.InputInfo.Unit.Id, DataSource.ConST);
+                            o.AsFound_Switch.Units = DataTypeMap.Entity.UnitsMapping(instrument.InputInfo.Unit.Id, DataSource.ConST);
                             DIInstrumentPressureSwitch switchInsFound = (DIInstrumentPressureSwitch)instrument;
 
                             List<float> inputValue = null, outputValue = null;
@@ -945,7 +945,7 @@ namespace DataConversionBridge
                         }
                         if (resultAsLeft != null)
                         {
-                            o.AsLeft_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrument.InputInfo.Unit.Id, DataSource.ConST);
+                            o.AsLeft_Switch.Units = DataTypeMap.Entity.UnitsMapping(instrument.InputInfo.Unit.Id, DataSource.ConST);
                             DIInstrumentPressureSwitch switchInsLeft = (DIInstrumentPressureSwitch)instrument;
 
                             List<float> inputValue = null, outputValue = null;

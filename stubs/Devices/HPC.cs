@@ -1,6 +1,6 @@
 // Stand-in for Selbera.Comm.Devices.HPC, the HPC calibrator, which the product reaches over USB, a serial port or
-// Ethernet. Here it is an in-memory calibrator: the constructors keep the link parameters and open no port or network
-// connection; its tasks, results, clock, identity and firmware version live in memory for as long as the process runs.
+// Ethernet. Here it is an in-memory calibrator: the constructors open no port or network connection;
+// its tasks, results, clock, identity and firmware version live in memory for as long as the process runs.
 using System;
 using System.Collections.Generic;
 using System.IO.Ports;
@@ -24,22 +24,18 @@ namespace Selbera.Comm.Devices
         // 应用程序固件版本
         private static iVersion firmware = new iVersion(1, 0, 1, 28);
 
-        private string link;
         private bool opened;
 
         public HPC(ushort vid, ushort pid, string usbLocation)
         {
-            link = string.Format("USB {0:X4}:{1:X4} {2}", vid, pid, usbLocation);
         }
 
         public HPC(string portName, int baudRate, int dataBits, StopBits stopBits, Parity parity)
         {
-            link = string.Format("{0} {1} {2} {3} {4}", portName, baudRate, dataBits, stopBits, parity);
         }
 
         public HPC(IPAddress address, int port)
         {
-            link = string.Format("{0}:{1}", address, port);
         }
 
         public bool Open()
