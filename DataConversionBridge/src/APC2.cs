@@ -932,7 +932,7 @@ namespace DataConversionBridge
                             //tag info
                             nextTag.AsFound_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrumentInfo.InputRange.Unit.Id,
                                 DataSource.ConST);
-                            DIPressureSwitch dsis = (DIPressureSwitch)instrumentInfo;
+                            DIPressureSwitch pressureSwitch = (DIPressureSwitch)instrumentInfo;
 
                             //Result Data
                             //1st: Switch/ResultType both is Contact
@@ -947,7 +947,7 @@ namespace DataConversionBridge
                             {
                                 if (point.SwStatus == Selbera.Comm.Devices.APC2.Task.Types.DISwitchStatus.Tripped)
                                 {
-                                    if (dsis.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
+                                    if (pressureSwitch.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
                                     {
                                         tripPoint = point.ActionValue;
                                         resetTested = 0;
@@ -960,7 +960,7 @@ namespace DataConversionBridge
                                 }
                                 else if (point.SwStatus == Selbera.Comm.Devices.APC2.Task.Types.DISwitchStatus.Reset)
                                 {
-                                    if (dsis.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
+                                    if (pressureSwitch.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
                                     {
                                         resetPoint = point.ActionValue;
                                         resetTested = 1;
@@ -992,7 +992,7 @@ namespace DataConversionBridge
                             //tag info
                             nextTag.AsLeft_Switch.Units = DataTypeMap.Entity.UnitsMapping((ushort)instrumentInfo.InputRange.Unit.Id,
                                 DataSource.ConST);
-                            DIPressureSwitch dsis = (DIPressureSwitch)instrumentInfo;
+                            DIPressureSwitch pressureSwitch = (DIPressureSwitch)instrumentInfo;
 
                             //Result Data
                             //1st: Switch/ResultType both is Contact
@@ -1007,7 +1007,7 @@ namespace DataConversionBridge
                             {
                                 if (point.SwStatus == Selbera.Comm.Devices.APC2.Task.Types.DISwitchStatus.Tripped)
                                 {
-                                    if (dsis.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
+                                    if (pressureSwitch.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
                                     {
                                         tripPoint = point.ActionValue;
                                         resetTested = 0;
@@ -1020,7 +1020,7 @@ namespace DataConversionBridge
                                 }
                                 else if (point.SwStatus == Selbera.Comm.Devices.APC2.Task.Types.DISwitchStatus.Reset)
                                 {
-                                    if (dsis.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
+                                    if (pressureSwitch.SetActionType == Selbera.Comm.Devices.APC2.Task.Types.SwitchSetActionType.Increase)
                                     {
                                         resetPoint = point.ActionValue;
                                         resetTested = 1;

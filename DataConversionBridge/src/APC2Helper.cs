@@ -145,11 +145,11 @@ namespace DataConversionBridge
                 string path;
                 if (IsFindFileInRoot("APC2CapabilitiesEnable.json", out path) && !string.IsNullOrEmpty(path))
                 {
-                    string str2 = System.IO.File.ReadAllText(path);
+                    string fileContent = System.IO.File.ReadAllText(path);
                     APC2.Entity.Log.Info("Get APC2CapabilitiesEnable.json succeed");
-                    APC2.Entity.Log.Info(str2);
+                    APC2.Entity.Log.Info(fileContent);
 
-                    CalCapabilitiesEnable enable = APC2.Entity.DeSerialize<CalCapabilitiesEnable>(str2);
+                    CalCapabilitiesEnable enable = APC2.Entity.DeSerialize<CalCapabilitiesEnable>(fileContent);
                     if (enable.FCI_CAP_ID)
                     {
                         capabilities += (int)CalibratorCapabilities.FCI_CAP_ID;

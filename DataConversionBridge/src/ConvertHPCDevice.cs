@@ -63,7 +63,7 @@ namespace DataConversionBridge
                 }
                 float[] calPoints = calPointsList.ToArray();
                 Entity.Log.Info(string.Format("calPoints count: {0}", calPoints.Length));
-                DIPressureType transmitterType = (DIPressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS);
+                DIPressureType pressureType = (DIPressureType)DataTypeMap.Entity.PTypeMapping((ushort)amsDevice.InputDef.PressureData.PressureType, DataSource.AMS);
                 int decimalDigits = GetDecimal();
                 switch (deviceType)
                 {
@@ -90,7 +90,7 @@ namespace DataConversionBridge
                         instrument = new DIInstrumentPressureDigitialGauge(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
-                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, repeatNumber, tolerance);
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, pressureType, repeatNumber, tolerance);
                         break;
                     case DeviceType.PressureTransmitter:
                         float inputLRV = (amsDevice.InputDef.DevType == FCINTF.DataStructure.FCIBlockType.FCI_BLKTYPE_PRESSURE ? amsDevice.InputDef.PressureData.LRV : amsDevice.InputDef.GenericData.LRV);
@@ -145,7 +145,7 @@ namespace DataConversionBridge
                         instrument = new DIInstrumentPressureTransmitter(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
-                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, outputType, processType);
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, pressureType, outputType, processType);
                         break;
                     case DeviceType.PressureSwitch:
                         inputInfo = new DIDeviceIO(
@@ -168,7 +168,7 @@ namespace DataConversionBridge
                         instrument = new DIInstrumentPressureSwitch(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
-                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType, tripSetPoint, switchType);
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, pressureType, tripSetPoint, switchType);
                         break;
                     case DeviceType.IPConverter:
                         inputInfo = new DIDeviceIO(
@@ -203,7 +203,7 @@ namespace DataConversionBridge
                         instrument = new DIInstrumentIPConverter(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
-                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, transmitterType);
+                            createTime, updateTime, xferFun, statisCounter, processMode, calPoints, pressureType);
                         break;
                     case DeviceType.ValveOpeningMeter:
                         float inputLRV1, inputURV1;
@@ -276,7 +276,7 @@ namespace DataConversionBridge
                         instrument = new DIInstrumentValveOpening(
                             id, flags, name, serialNo, deviceLocalCalibrator, description, tolerance,
                             inputInfo, outputInfo,
-                            createTime, updateTime, xferFun, calPoints, transmitterType);
+                            createTime, updateTime, xferFun, calPoints, pressureType);
                         break;
                     default:
                         Entity.Log.Error(string.Format("Unsupported deviceType: {0}", deviceType));

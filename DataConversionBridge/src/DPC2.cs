@@ -1098,11 +1098,11 @@ namespace DataConversionBridge
                     resultHeader = new List<DITRsultInfoHeader>();
                     string locationInCalibrator = allTaskHeader[i].ItemID.ToString();
                     string taskName = allTaskHeader[i].Name;
-                    int typeCount = _dpc2.GetTaskResultCount(locationInCalibrator).Result;//Use this taskItemId to query TaskResult
+                    int resultCount = _dpc2.GetTaskResultCount(locationInCalibrator).Result;//Use this taskItemId to query TaskResult
 
                     ushort index1 = 0;
-                    this.Log.Info(string.Format("task name: {0}; task result count: {1}", taskName, typeCount));
-                    while (typeCount > 0)
+                    this.Log.Info(string.Format("task name: {0}; task result count: {1}", taskName, resultCount));
+                    while (resultCount > 0)
                     {
                         List<DITRsultInfoHeader> ls = new List<DITRsultInfoHeader>();
                         for (int k = 0; k < 3; k++)
@@ -1112,11 +1112,11 @@ namespace DataConversionBridge
                                 this.Log.Info("_dpc2.GetTaskResultHeader succeed");
                                 break;
                             }
-                           ls = _dpc2.GetTaskResultHeader(locationInCalibrator, (ushort)(index1 * 10), typeCount > 10 ? (ushort)10 : (ushort)typeCount).Result;
+                           ls = _dpc2.GetTaskResultHeader(locationInCalibrator, (ushort)(index1 * 10), resultCount > 10 ? (ushort)10 : (ushort)resultCount).Result;
                         }
                         if(ls!=null && ls.Count>0)
                             resultHeader.AddRange(ls);
-                        typeCount -= typeCount > 10 ? 10 : typeCount;
+                        resultCount -= resultCount > 10 ? 10 : resultCount;
                         index1++;
                     }
                     resultHeader.Sort((x, y) => -x.ExecuteDateTime.CompareTo(y.ExecuteDateTime));

@@ -954,27 +954,27 @@ namespace DataConversionBridge
 
                             o.Technician = resultAsLeft.Operator;
 
-                            float tripfound = 0; float resetfound = 0; ushort resettestedfound = 0;
+                            float tripleft = 0; float resetleft = 0; ushort resettestedleft = 0;
 
                             for (int i = 0; i < inputValue.Count; ++i)
                             {
                                 if (outputValue[i] == 1.0)
                                 {
                                     if (switchInsLeft.SwitchType == SwitchType.NO)
-                                    { tripfound = inputValue[i]; resettestedfound = 0; }
-                                    else { resetfound = inputValue[i]; resettestedfound = 1; }
+                                    { tripleft = inputValue[i]; resettestedleft = 0; }
+                                    else { resetleft = inputValue[i]; resettestedleft = 1; }
                                 }
                                 else
                                 {
                                     if (switchInsLeft.SwitchType == SwitchType.NO)
-                                    { resetfound = inputValue[i]; resettestedfound = 1; }
-                                    else { tripfound = inputValue[i]; resettestedfound = 0; }
+                                    { resetleft = inputValue[i]; resettestedleft = 1; }
+                                    else { tripleft = inputValue[i]; resettestedleft = 0; }
                                 }
                             }
 
-                            o.AsLeft_Switch.TripPoint = tripfound;
-                            o.AsLeft_Switch.ResetPoint = resetfound;
-                            o.AsLeft_Switch.ResetTested = resettestedfound;
+                            o.AsLeft_Switch.TripPoint = tripleft;
+                            o.AsLeft_Switch.ResetPoint = resetleft;
+                            o.AsLeft_Switch.ResetTested = resettestedleft;
                             o.AsLeft_Switch.TestDate.Year = (ushort)resultAsLeft.ExecuteDateTime.Year;
                             o.AsLeft_Switch.TestDate.Month = (ushort)resultAsLeft.ExecuteDateTime.Month;
                             o.AsLeft_Switch.TestDate.DayOfWeek = (ushort)resultAsLeft.ExecuteDateTime.DayOfWeek;
