@@ -845,7 +845,7 @@ namespace DataConversionBridge
                                 nextTag.AsFound_Proportional.AdInput[i] = points[i].InputValue;
                                 nextTag.AsFound_Proportional.AdOutput[i] = points[i].OutputValue;
                             }
-                            nextTag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(points.Count, nextTag.AsLeft_Proportional.AdInput.Length);
+                            nextTag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(points.Count, nextTag.AsFound_Proportional.AdInput.Length);
                             nextTag.AsFound_Proportional.AuxEquipManufacturer = "";
                             nextTag.AsFound_Proportional.AuxEquipModel = "";
                             nextTag.AsFound_Proportional.AuxequipSerialnum = "";

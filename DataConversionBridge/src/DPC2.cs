@@ -1260,7 +1260,7 @@ namespace DataConversionBridge
                                 uploadNextTag.AsFound_Proportional.AdInput[j] = resultListAsFound[j].InputValue;
                                 uploadNextTag.AsFound_Proportional.AdOutput[j] = resultListAsFound[j].OutputValue;
                             }
-                            uploadNextTag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(resultListAsFound.Count, uploadNextTag.AsLeft_Proportional.AdInput.Length);
+                            uploadNextTag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(resultListAsFound.Count, uploadNextTag.AsFound_Proportional.AdInput.Length);
                             uploadNextTag.AsFound_Proportional.AuxEquipManufacturer = "";
                             uploadNextTag.AsFound_Proportional.AuxEquipModel = "";
                             uploadNextTag.AsFound_Proportional.AuxequipSerialnum = "";
@@ -1711,7 +1711,7 @@ namespace DataConversionBridge
                         tag.AsFound_Proportional.AdInput[j] = resultListAsFound[j].InputValue;
                         tag.AsFound_Proportional.AdOutput[j] = resultListAsFound[j].OutputValue;
                     }
-                    tag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(resultListAsFound.Count, tag.AsLeft_Proportional.AdInput.Length);
+                    tag.AsFound_Proportional.NumberOfTestPoints = (ushort)Math.Min(resultListAsFound.Count, tag.AsFound_Proportional.AdInput.Length);
                     tag.AsFound_Proportional.AuxEquipManufacturer = "";
                     tag.AsFound_Proportional.AuxEquipModel = "";
                     tag.AsFound_Proportional.AuxequipSerialnum = "";
